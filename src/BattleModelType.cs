@@ -1,0 +1,11 @@
+/// <summary>
+/// String names for battle modes and states. BattleEndState passes the same text to its base.
+/// </summary>
+public class BattleModelType
+{
+    public const string SingleBattle = "SingleBattle";
+    public const string MultiplayerBattle = "MultiplayerBattle";
+    public const string BattleEndState = "BattleEndState";
+    public const string LancherGyroState = "LancherGyroState";
+    public const string PreviewPlayerAndEnemyState = "PreviewPlayerAndEnemyState";
+}

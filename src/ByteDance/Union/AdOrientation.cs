@@ -1,0 +1,11 @@
+namespace ByteDance.Union
+{
+	/// <summary>
+	/// Vertical is zero and so the default orientation.
+	/// </summary>
+	public enum AdOrientation
+	{
+		Vertical,
+		Horizontal
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A default PropProbability has weight null until an array is assigned.
+/// </summary>
+public struct PropProbability
+{
+	public float[] weight;
+}

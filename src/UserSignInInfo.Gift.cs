@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using static AllEnum;
+
+[Serializable]
+public class GiftInfo
+{
+    public int Day;
+    public GiftType type;
+    public int Gold;
+    public GyroSkinBaseInfo skinInfo;
+    public GyroDesignBaseInfo designInfo;
+
+    public int Count = 1;
+    public bool haveAccess = false;
+}
