@@ -2,12 +2,6 @@ using AllEnum;
 using UnityEngine;
 using UnityEngine.UI;
 
-public interface IBottomBarView: IViewBase
-{
-    void ShowLightBg(string value);
-    void HideAllTog();
-}
-
 /// <summary>
 /// Bottom navigation. Turning a tab on plays a click sound, highlights that tab and loads its scene
 /// asynchronously.

@@ -118,7 +118,7 @@ public class CommonTool
     {
         GameObject go = MMOSingleton<GenerateManager>.Instance.GetGyroModel(info);
         // Moves the model to layer 5 so the UI camera renders it.
-        Utility.KUnityTools.ChangeGameObjectLayer(go, 5);
+        KUnityTools.ChangeGameObjectLayer(go, 5);
         go.transform.SetParent(showParent);
         go.transform.localPosition = Vector3.zero;
         // Multiplies the model's own scale, so the default 4 makes it four times its prefab size.

@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using MMO.Sqlite;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;

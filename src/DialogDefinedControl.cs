@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using AllEnum;
 
 
-public interface IDialogDefinedView : IViewBase {
-}
-
 /// <summary>
 /// Has no behaviour of its own. Every override only forwards to the base class.
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using MarchingBytes;
 /// <summary>
 /// Carving screen: blade choice, blade size and drag sliders, and the cutting-shake toggle.
 /// </summary>

@@ -46,4 +46,16 @@ public interface ISkinCollectView : IViewBase
 	/// 关闭界面
 	/// </summary>
 	void CloseView();
+
+	//界面分组切换
+	void SwitchTogGroup(AllEnum.PropType type);
+
+	//切换按钮背景框
+	void SwitchButtonBg(GameObject curSelectBtn);
+
+	//重置稀有度toggle
+	void ResetRarityTogs();
+
+	//回收组件
+	void RecycleCom();
 }

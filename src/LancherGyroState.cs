@@ -1,4 +1,3 @@
-using Common;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -48,7 +47,7 @@ public class LancherGyroState : IBattleState
         Debug.Log("Enter ReadyBattleBattleState");
 
         MMOSingleton<BattleControl>.Instance.MoveCameraToPlace(1,()=> {
-            View launchTipView = MMOSingleton<UIManager>.Instance.GetView("Prefabs/UI/BattleScene", "LancherTipView");
+            GameObject launchTipView = MMOSingleton<UIManager>.Instance.GetView("Prefabs/UI/BattleScene", "LancherTipView");
             MMOSingleton<UIManager>.Instance.ShowView(launchTipView);
         });
 
@@ -214,7 +213,7 @@ public class LancherGyroState : IBattleState
 
     public override void StateEnd()
     {
-        View launchTipView = MMOSingleton<UIManager>.Instance.GetView("Prefabs/UI/BattleScene", "LancherTipView");
+        GameObject launchTipView = MMOSingleton<UIManager>.Instance.GetView("Prefabs/UI/BattleScene", "LancherTipView");
         MMOSingleton<UIManager>.Instance.CloseView(launchTipView);
         GameObject.Destroy(LaunchArrowGo);//离开当前状态销毁发射箭头
     }

@@ -2,8 +2,8 @@ using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using static AllEnum;
-using static Utility;
+using AllEnum;
+using Utility;
 
 // 多人对战状态
 public class MultiplayerBattleState : IBattleState
@@ -499,7 +499,7 @@ public class MultiplayerBattleState : IBattleState
 
             MMOSingleton<UIManager>.Instance.ShowView(MMOSingleton<UIManager>.Instance.GetView("Prefabs/UI/BattleScene", "VFTipView"));
             MMOSingleton<UIManager>.Instance.CloseView(MMOSingleton<UIManager>.Instance.GetView("Prefabs/UI/BattleScene", "BattleView"));
-            EventCenter.Broadcast<bool>(AllEnum.EventCode.GAME_OVER_EVENT, isWin);
+            EventCenter.Broadcast<bool>(EventCode.GAME_OVER_EVENT, isWin);
             BattleControl.Instance.PlayCloseUpView(gyro);
             // The game state is already Normal at this point. This delay only gives the close-up
             // and the result view time before GameOver.

@@ -162,11 +162,11 @@ public class SkinCollectControl : ViewBaseControl<ISkinCollectView>
     /// <param name="propType"></param>
     public void PropFilter(AllEnum.PropType propType, AllEnum.RarityType rarityType)
     {
-        // Shows only the grids whose rarity equals the chosen grade and hides the rest; None
+        // Shows only the grids whose rarity equals the chosen grade and hides the rest; Null
         // changes nothing.
         switch (propType)
         {
-            case AllEnum.PropType.None:
+            case AllEnum.PropType.Null:
                 break;
 
             case AllEnum.PropType.Design:

@@ -6,35 +6,6 @@ using DG.Tweening;
 using LitJson;
 using UnityEngine.EventSystems;
 
-public interface ISkinCollectView : IViewBase
-{
-    //界面分组切换
-    void SwitchTogGroup (PropType type);
-
-    //创建格子
-    GameObject CreateGrid();
-
-    //设置格子信息
-    void SetGridInfo(GameObject gridGo,UserGyroSkinInfo info);
-
-    //切换按钮背景框
-    void SwitchButtonBg(GameObject curSelectBtn);
-
-    //获取战陀皮肤/贴纸纹理
-    Texture GetSkinIcon(string resName);
-
-    //更新当前战陀参数
-    void UpdateRadarInfo(GyroAttribute attribute, float durabilityValue);
-
-    void SetGyroComSkin(UserGyroSkinInfo skinInfo);
-
-    //重置稀有度toggle
-    void ResetRarityTogs();
-
-    //回收组件
-    void RecycleCom();
-}
-
 /// <summary>
 /// Skin collection screen. A preview gyro is built on every enable and destroyed on every disable,
 /// so it exists only while the view is active.

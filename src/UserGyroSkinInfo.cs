@@ -1,5 +1,5 @@
 using System;
-using static AllEnum;
+using AllEnum;
 
 [Serializable]
 public class UserGyroSkinInfo

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using static AllEnum;
+using AllEnum;
 
 [Serializable]
 public class GiftInfo

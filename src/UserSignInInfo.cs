@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static AllEnum;
+using AllEnum;
 
 [Serializable]
 public class UserSignInInfo

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using Logic;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using Object = System.Object;

@@ -1,0 +1,65 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Each test starts from a clean engine, fresh game statics (as a new process would) and its own save folder,
+    /// then plays the game through the Player's commands.
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly string DataPath;
+
+        protected GameTest()
+        {
+            Engine.Reset();
+            ResetGameStatics();
+            DataPath = Path.Combine(Path.GetTempPath(), "gyro-tests", Guid.NewGuid().ToString("N"));
+            Application.SetPersistentDataPath(DataPath);
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            try { Directory.Delete(DataPath, true); } catch (IOException) { }
+        }
+
+        /// <summary>Static fields of the game's classes back to a fresh start; collections are emptied.</summary>
+        protected static void ResetGameStatics()
+        {
+            Assembly game = typeof(GameRoot).Assembly;
+            var types = game.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+            types.AddRange(game.GetTypes().Select(t => t.BaseType).Where(b => b != null && b.IsGenericType && !b.ContainsGenericParameters && b.Assembly == game));
+            foreach (Type t in types.Distinct())
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsLiteral) continue;
+                    object v = f.GetValue(null);
+                    if (v is IDictionary d) d.Clear();
+                    else if (v is IList l && !l.IsFixedSize) l.Clear();
+                    else if (!f.IsInitOnly && !(v is ValueType) && !(v is string)) f.SetValue(null, null);
+                }
+        }
+
+        protected static void Boot(string scene = "00.LoginScene") => Host.Boot(scene);
+        protected static string Run(params string[] commands) => string.Concat(commands.Select(Host.Execute));
+        protected static string Show() => Host.Show();
+        protected static T Singleton<T>() where T : class, new() => global::Singleton<T>.Instance;
+
+        /// <summary>Boots, waits out the splash and lands in the main scene.</summary>
+        protected static void StartToMainScene()
+        {
+            Boot();
+            Run("wait 2.2");
+        }
+    }
+}
