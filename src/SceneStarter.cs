@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Rendering.Universal;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -33,10 +34,58 @@ public static class SceneStarter
                 break;
             case "01.MainScene":
                 ShowView("Prefabs/UI/MainScene", "MainView");
-                ShowView("Prefabs/UI/Common", "BottomBarView");
-                ShowView("Prefabs/UI/Common", "TopBarView");
+                ShowBars();
+                break;
+            case "02.GenerateScene":
+                CreateSceneObjects("Prefabs/Scene/GenerateScene/GenerateSceneRoot");
+                ShowView("Prefabs/UI/GenerateScene", "SelectSkinAndDesignView");
+                ShowBars();
+                break;
+            case "03.BattleScene":
+                CreateSceneObjects("Prefabs/Scene/BattleScene/BattleSceneRoot");
+                ShowView("Prefabs/UI/BattleScene", "ReadyPlayView");
+                ShowBars();
+                break;
+            case "04.ShopScene":
+                ShowView("Prefabs/UI/ShopScene", "ShopView");
+                ShowBars();
+                break;
+            case "05.CollectScene":
+                new GameObject("PreViewPos").transform.SetParent(new GameObject("CollectSceneCamera").transform);
+                ShowView("Prefabs/UI/CollectScene", "GoodsBarView");
+                ShowBars();
+                break;
+            case "06.illustratedScene":
+                // illustratedSceneManager shows its view itself in Start, once its camera is bound.
+                GameObject illustratedCamera = new GameObject("illustratedSceneCamera", typeof(Camera));
+                new GameObject("PreViewPos").transform.SetParent(illustratedCamera.transform);
+                GameObject manager = new GameObject("illustratedSceneManager");
+                manager.AddComponent<illustratedSceneManager>().mainCamera = illustratedCamera.GetComponent<Camera>();
+                ShowBars();
                 break;
         }
+    }
+
+    /// <summary>
+    /// 创建场景物体，并把场景中的摄像机加入主摄像机的堆栈(先移除已卸载场景留下的摄像机)
+    /// </summary>
+    private static void CreateSceneObjects(string prefabPath)
+    {
+        GameObject sceneRoot = Object.Instantiate(Resources.Load<GameObject>(prefabPath));
+        MMOSingleton<CameraManager>.Instance.mainCamera.GetUniversalAdditionalCameraData().cameraStack.RemoveAll(camera => camera == null);
+        foreach (Camera camera in sceneRoot.GetComponentsInChildren<Camera>(true))
+        {
+            MMOSingleton<CameraManager>.Instance.AddCameraToStackListLast(camera);
+        }
+    }
+
+    /// <summary>
+    /// 顶部栏与底部栏在每个场景都显示
+    /// </summary>
+    private static void ShowBars()
+    {
+        ShowView("Prefabs/UI/Common", "BottomBarView");
+        ShowView("Prefabs/UI/Common", "TopBarView");
     }
 
     private static GameObject ShowView(string filePath, string fileName)
