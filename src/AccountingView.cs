@@ -391,7 +391,7 @@ public class AccountingView : ViewBase<IAccountingView>,IAccountingView
     private void LookAdAction()
     {
         MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/select_03");
-        MMOSingleton<AdManager>.Instance.ShowReward("YOUR_REWARD_AD_ID");
+        MMOSingleton<AdManager>.Instance.ShowReward(SdkConstDefine.UNION_REWARD_GETBOX);
 
 
 

@@ -261,7 +261,7 @@ public class BoxAwardView : ViewClass
 
     private void LookAdOpenTreasureBox()
     {
-        MMOSingleton<AdManager>.Instance.ShowReward("YOUR_REWARD_AD_ID");
+        MMOSingleton<AdManager>.Instance.ShowReward(SdkConstDefine.UNION_REWARD_OPENBOX);
     }
 
     /// <summary>

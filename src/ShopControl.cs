@@ -111,7 +111,7 @@ public class ShopControl : ViewBaseControl<IShopView>
     {
         MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/select_03");
         // No redraw happens here; it waits for REWARDAD_UPDATE_SHOP after the ad closes.
-        MMOSingleton<AdManager>.Instance.ShowReward("REWARD_AD_SLOT_ID");      
+        MMOSingleton<AdManager>.Instance.ShowReward(SdkConstDefine.UNION_REWARD_UPDATESHOP);      
         
 
         

@@ -133,7 +133,7 @@ public class UseGlueView : ViewClass
     private void LookAd()
     {
         MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/select_03");
-        MMOSingleton<AdManager>.Instance.ShowReward("YOUR_REWARD_AD_ID");
+        MMOSingleton<AdManager>.Instance.ShowReward(SdkConstDefine.UNION_REWARD_FIXGYRO);
     }
 
     //广告观看成功回调

@@ -55,7 +55,7 @@ namespace Player
                 case "click":
                     {
                         Button b = Find(a[1]).GetComponent<Button>() ?? throw new ArgumentException("no Button at " + a[1]);
-                        if (!b.interactable) return "! not interactable: " + a[1] + "\n";
+                        if (!b.IsInteractable()) return "! not interactable: " + a[1] + "\n";
                         EventSystem.PointerOverUI = true;
                         try { b.onClick.Invoke(); } finally { EventSystem.PointerOverUI = false; }
                         Engine.Step();
@@ -64,7 +64,7 @@ namespace Player
                 case "toggle":
                     {
                         Toggle t = Find(a[1]).GetComponent<Toggle>() ?? throw new ArgumentException("no Toggle at " + a[1]);
-                        if (!t.interactable) return "! not interactable: " + a[1] + "\n";
+                        if (!t.IsInteractable()) return "! not interactable: " + a[1] + "\n";
                         t.isOn = a[2] == "on";
                         Engine.Step();
                         return "";
