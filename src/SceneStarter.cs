@@ -35,16 +35,20 @@ public static class SceneStarter
             case "01.MainScene":
                 ShowView("Prefabs/UI/MainScene", "MainView");
                 ShowBars();
+                ShowView("Prefabs/UI/MainScene", "TreasureBoxView");
+                ShowBeginnerTip(ref Singleton<UserDataRoot>.Instance.GetUserData().GetInfo().MainSceneTip, AllEnum.BeginnerMessage.MianSceneTip);
                 break;
             case "02.GenerateScene":
                 CreateSceneObjects("Prefabs/Scene/GenerateScene/GenerateSceneRoot");
                 ShowView("Prefabs/UI/GenerateScene", "SelectSkinAndDesignView");
                 ShowBars();
+                ShowBeginnerTip(ref Singleton<UserDataRoot>.Instance.GetUserData().GetInfo().GenerageSceneTip, AllEnum.BeginnerMessage.GenerateSceneTip);
                 break;
             case "03.BattleScene":
                 CreateSceneObjects("Prefabs/Scene/BattleScene/BattleSceneRoot");
                 ShowView("Prefabs/UI/BattleScene", "ReadyPlayView");
                 ShowBars();
+                ShowBeginnerTip(ref Singleton<UserDataRoot>.Instance.GetUserData().GetInfo().BattleSceneTip, AllEnum.BeginnerMessage.BattleSceneTip);
                 break;
             case "04.ShopScene":
                 ShowView("Prefabs/UI/ShopScene", "ShopView");
@@ -52,7 +56,10 @@ public static class SceneStarter
                 break;
             case "05.CollectScene":
                 new GameObject("PreViewPos").transform.SetParent(new GameObject("CollectSceneCamera").transform);
-                ShowView("Prefabs/UI/CollectScene", "GoodsBarView");
+                // The tab bar is an object of the scene, new on each visit: its OnEnable opens the gyro tab only
+                // when that tab is off (a cached view would keep it on).
+                Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/CollectScene/GoodsBarView"),
+                    new GameObject("Canvas", typeof(Canvas)).transform);
                 ShowBars();
                 break;
             case "06.illustratedScene":
@@ -86,6 +93,19 @@ public static class SceneStarter
     {
         ShowView("Prefabs/UI/Common", "BottomBarView");
         ShowView("Prefabs/UI/Common", "TopBarView");
+    }
+
+    /// <summary>
+    /// 新手提示：场景第一次进入时显示对应的提示组，并记下已显示
+    /// </summary>
+    private static void ShowBeginnerTip(ref bool tipShown, AllEnum.BeginnerMessage msg)
+    {
+        if (!tipShown)
+        {
+            tipShown = true;
+            ShowView("Prefabs/UI/Common", "BeginnerView");
+            EventCenter.Broadcast(EventCode.SET_BEGINNER_MESSAGE, msg);
+        }
     }
 
     private static GameObject ShowView(string filePath, string fileName)

@@ -98,7 +98,7 @@ namespace UnityEngine
                 if (go.m_Destroyed || !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) return go;
                 foreach (Component c in go.m_Components)
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) return c;
+                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             }
             return null;
         }
