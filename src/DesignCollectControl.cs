@@ -63,8 +63,7 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene"); //滚回主界面（切换场景）
     }
     /// <summary>
-    /// gridId is the list index used as the pool key; skinid is the design ID written into GridInfo
-    /// only when the grid is first created.
+    /// gridId is the list index used as the pool key; skinid is the design ID written into GridInfo.
     /// </summary>
     public GameObject GetGrid(int gridId, int skinid)
     {
@@ -77,6 +76,7 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
             grid.SetActive(true);
             if (grid != null)
             {
+                grid.GetComponent<GridInfo>().GridID = skinid;
                 Debug.LogFormat("从缓存中读取Grid:{0}", gridId);
                 return grid;
             }
@@ -125,7 +125,7 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
                     {
                         MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/switch");
                         // The design is looked up by the ID stored on the grid, not by the loop
-                        // variable, so a reused grid shows whichever design last set its GridID.
+                        // variable.
                         var id = gridGo.GetComponent<GridInfo>().GridID; 
                         var info = Singleton<UserDataRoot>.Instance.GetUserGyroDesignData().GetInfoById(id);
                         UpdateView(info);

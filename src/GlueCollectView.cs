@@ -62,8 +62,7 @@ public class GlueCollectView : ViewClass
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene"); //滚回主界面（切换场景）
     }
     /// <summary>
-    /// gridId is the list index used as the pool key; skinid is the glue ID written into GridInfo
-    /// only on creation.
+    /// gridId is the list index used as the pool key; skinid is the glue ID written into GridInfo.
     /// </summary>
     public GameObject GetGrid(int gridId,int skinid)
     {
@@ -76,6 +75,7 @@ public class GlueCollectView : ViewClass
             grid.SetActive(true);
             if (grid != null)
             {
+                grid.GetComponent<GridInfo>().GridID = skinid;
                 Debug.LogFormat("从缓存中读取Grid:{0}",gridId);
                 return grid;
             }

@@ -167,9 +167,8 @@ public class GyroCollectControl : ViewBaseControl<IGyroCollectView>
                     }
                 });
         }
-        // Selects the first cached grid, which is not necessarily the first info in the list, and
-        // fires its listener to show a top at once.
-        gridDict.First().Value.GetComponent<Toggle>().isOn = true;
+        // Selects the first top's grid and fires its listener to show it at once.
+        gridDict[infos[0].ID].GetComponent<Toggle>().isOn = true;
     }
 
     private void SwitchGyro(UserGyroInfo info)
@@ -190,7 +189,7 @@ public class GyroCollectControl : ViewBaseControl<IGyroCollectView>
 
     /// <summary>
     /// Also turns every grid off, so a later isOn = true always counts as a change and fires the
-    /// listener.
+    /// listener, and hides it, so the grid of a top no longer owned stays hidden.
     /// </summary>
     public void RemoveAllTogListener()
     {
@@ -198,6 +197,7 @@ public class GyroCollectControl : ViewBaseControl<IGyroCollectView>
         {
             item.GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
             item.GetComponent<Toggle>().isOn = false;
+            item.SetActive(false);
         }      
     }
 

@@ -81,6 +81,7 @@ public class SkinCollectControl : ViewBaseControl<ISkinCollectView>
             gridGo.SetActive(true);
             if (gridGo != null)
             {
+                gridGo.GetComponent<GridInfo>().GridID = skinid;
                 Debug.LogFormat("从缓存中读取Grid:{0}", gridId);
                 return gridGo;
             }
@@ -94,8 +95,6 @@ public class SkinCollectControl : ViewBaseControl<ISkinCollectView>
         gridDict[gridId] = gridGo;
         gridGo.SetActive(true);
         gridGo.name = gridId.ToString();
-        // GridID is set only when the grid is created, so a reused grid keeps the skin ID of its
-        // first skin.
         gridGo.GetComponent<GridInfo>().GridID = skinid;
         gridGo.transform.localScale = Vector3.one;
         Debug.LogFormat("实例化一个 Grid:{0}", gridId);
@@ -244,7 +243,8 @@ public class SkinCollectControl : ViewBaseControl<ISkinCollectView>
     }
 
     /// <summary>
-    /// Also turns every grid off, so selecting the first grid afterwards always counts as a change.
+    /// Also turns every grid off, so selecting the first grid afterwards always counts as a change,
+    /// and hides it, so grids left over from a longer earlier list stay hidden.
     /// </summary>
     public void RemoveAllTogListener()
     {
@@ -252,6 +252,7 @@ public class SkinCollectControl : ViewBaseControl<ISkinCollectView>
         {
             item.GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
             item.GetComponent<Toggle>().isOn = false;
+            item.SetActive(false);
         }
     }
 }

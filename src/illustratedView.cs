@@ -13,18 +13,6 @@ public class illustratedView : ViewBase<IillustratedView>, IillustratedView
     private Toggle KindTogs_A;
     private Toggle KindTogs_S;
     private Button returnButton;
-    /// <summary>
-    /// Looked up by name on every read, so the illustrated scene must hold
-    /// illustratedSceneCamera/PreViewPos.
-    /// </summary>
-    public Transform ShowPos
-    {
-        get
-        {
-            return GameObject.Find("illustratedSceneCamera/PreViewPos").transform;
-        }
-    }
-
     private RadarController radarController;
     private Transform gridParent;
     private GameObject gridPrefab;
@@ -51,9 +39,8 @@ public class illustratedView : ViewBase<IillustratedView>, IillustratedView
     public override void OnViewEnable()
     {
         base.OnViewEnable();
-        radarController.UpdateRadar(new GyroAttribute());
-        // One preview part per showing; it stays hidden until a blueprint is selected.
-        showGyroCom = DesignCollectView.CreateGyroCom(ShowPos);
+        // One preview part per showing, in front of the scene camera; hidden until a blueprint is selected.
+        showGyroCom = DesignCollectView.CreateGyroCom(GameObject.Find("illustratedSceneCamera/PreViewPos").transform);
         showGyroCom.name = "GyroDesignCom";
         showGyroCom.AddComponent<AutoRotate>();
         showGyroCom.transform.eulerAngles = new Vector3(10f, 0f, 10f);

@@ -70,20 +70,14 @@ public class illustratedViewControl : ViewBaseControl<IillustratedView>
     }
 
     /// <summary>
-    /// Every blueprint is listed in ID order; only those in the player's design list are unlocked.
+    /// Every blueprint of the static data is listed; only those in the player's design list are unlocked.
     /// </summary>
     private void UpdateDesignList()
     {
         RemoveAllTogListener();
 
-        List<GyroDesignBaseInfo> infos = Singleton<StaticDataRoot>.Instance.GetGyroDesginData().GetAllInfos().Values
-            .Where(info => info != null).OrderBy(info => info.ID).ToList();
-        if (infos.Count <= 0)
-        {
-            Debug.LogWarning("没有图纸数据");
-            return;
-        }
-        foreach (GyroDesignBaseInfo info in infos)
+        // In ID order: blueprints read earlier (shop, sign-in) sit first in the static cache.
+        foreach (GyroDesignBaseInfo info in Singleton<StaticDataRoot>.Instance.GetGyroDesginData().GetAllInfos().Values.OrderBy(info => info.ID))
         {
             GameObject gridGo = GetGrid(info.ID);
             GetInterface().SetGridInfo(gridGo, info);
@@ -106,7 +100,7 @@ public class illustratedViewControl : ViewBaseControl<IillustratedView>
             );
         }
         // Selecting the first grid fires its listener, so the radar and part show at once.
-        designDict[infos[0]].GetComponent<Toggle>().isOn = true;
+        designDict.First().Value.GetComponent<Toggle>().isOn = true;
     }
 
     void UpdateView(GyroDesignBaseInfo info)
