@@ -77,6 +77,7 @@ namespace Game.Tests
             AssertRadar(Skin(30).attribute);
             Assert.Equal("100", Label("DurabilitySlider/value"));
             Assert.True(IsActive("CollectSceneCamera/PreViewPos/GyroSkinCom"));
+            Assert.StartsWith(Skin(30).ResName, GameObject.Find("PreViewPos/GyroSkinCom").GetComponent<MeshRenderer>().material.name);
 
             Run("toggle Tog_S on", "wait 0.2");
             Assert.Equal(new[] { "1" }, Grids());

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources and TextAsset: loads the game's assets from the plain files under
 // Resources/ beside the program: `<path>.prefab.json` prefabs (see PrefabLoader), text and JSON as TextAsset,
-// PNG images as Texture2D or Sprite. A missing asset is null.
+// PNG images as Texture2D or Sprite, WAV as AudioClip, `.mat.json` as Material. A missing asset is null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,6 +57,8 @@ namespace UnityEngine
                 return tex;
             }
             if ((any || type == typeof(AudioClip)) && File.Exists(file + ".wav")) return LoadWav(file + ".wav");
+            // A material is a blank placeholder `<path>.mat.json`: only its name (the file's) is used headless.
+            if ((any || type == typeof(Material)) && File.Exists(file + ".mat.json")) return new Material();
             return null;
         }
 
