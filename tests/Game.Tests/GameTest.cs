@@ -48,6 +48,11 @@ namespace Game.Tests
                     else if (v is IList l && !l.IsFixedSize) l.Clear();
                     else if (!f.IsInitOnly && !(v is ValueType) && !(v is string)) f.SetValue(null, null);
                 }
+            // A new process would run WaitTimeManager's static constructor again, which makes its host object.
+            var host = new GameObject("WaitTimeManager");
+            UnityEngine.Object.DontDestroyOnLoad(host);
+            typeof(WaitTimeManager).GetField("m_Task", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, host.AddComponent(typeof(WaitTimeManager).GetNestedType("TaskBehaviour", BindingFlags.NonPublic)));
         }
 
         protected static void Boot(string scene = "00.LoginScene") => Host.Boot(scene);
