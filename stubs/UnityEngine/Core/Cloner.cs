@@ -30,7 +30,7 @@ namespace UnityEngine
         {
             var go = new GameObject(source.name, true, source.transform.GetType())
             {
-                tag = source.tag, layer = source.layer, isStatic = source.isStatic
+                tag = source.tag, layer = source.layer
             };
             go.m_ActiveSelf = source.m_ActiveSelf;
             go.m_IsAsset = false;

@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameSeconds = 1f / 60f;
-        internal static float s_LevelLoadTime;
 
         /// <summary>Raised once a frame after Update and coroutines, before LateUpdate (DOTween advances here).</summary>
         public static event Action FrameTick;
@@ -45,16 +44,13 @@ namespace UnityEngine
             foreach (var h in hooks.Where(x => x.a.loadType == RuntimeInitializeLoadType.AfterSceneLoad)) h.m.Invoke(null, null);
         }
 
-        static float s_NextTime, s_NextUnscaled;
+        static float s_NextTime;
 
         /// <summary>Runs one frame; Time.time is the time at the frame's beginning (0 for the first frame).</summary>
         public static void Step()
         {
-            Time.frameCount++;
             Time.time = s_NextTime;
-            Time.unscaledTime = s_NextUnscaled;
             s_NextTime += Time.deltaTime;
-            s_NextUnscaled += FrameSeconds;
             Lifecycle.RunStarts();
             Lifecycle.Broadcast("FixedUpdate");
             Lifecycle.Broadcast("Update");
@@ -75,8 +71,6 @@ namespace UnityEngine
             do Step(); while (s_NextTime <= end && !QuitRequested);
         }
 
-        public static void Pause(bool paused) => Lifecycle.BroadcastAll("OnApplicationPause", paused);
-
         /// <summary>OnApplicationQuit for every live behaviour, as when the player closes the game.</summary>
         public static void Quit()
         {
@@ -96,8 +90,7 @@ namespace UnityEngine
             Coroutines.s_All.Clear();
             SceneManager.Reset();
             Resources.s_Cache.Clear();
-            Time.time = 0f; Time.unscaledTime = 0f; s_NextTime = 0f; s_NextUnscaled = 0f; Time.frameCount = 0; Time.timeScale = 1f;
-            s_LevelLoadTime = 0f;
+            Time.time = 0f; s_NextTime = 0f; Time.timeScale = 1f;
             QuitRequested = false;
             PlayerPrefs.s_Values = null;
             Resetting?.Invoke();

@@ -40,7 +40,6 @@ namespace UnityEngine
 
         public Transform transform => m_Transform;
         public GameObject gameObject => this;
-        public SceneManagement.Scene scene => new SceneManagement.Scene(transform.root.gameObject.m_Scene);
 
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy
@@ -53,7 +52,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -62,8 +60,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             if (activeInHierarchy != was) Lifecycle.ActiveChanged(this);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -92,13 +88,6 @@ namespace UnityEngine
                 if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if (!c.m_Destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => m_Components.Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray();
         public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
@@ -131,13 +120,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in m_Components.ToArray())
-                if (c is MonoBehaviour mb) Lifecycle.CallMessage(mb, methodName, value);
-        }
-
         /// <summary>Finds an active object by name, or by a path "a/b/c" from a root ("/a/b" anchors at a root).</summary>
         public static GameObject Find(string name)
         {
@@ -158,9 +140,5 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-            => Lifecycle.Objects.Where(g => !g.m_Destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
     }
 }

@@ -179,9 +179,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
             => s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => s_Invokes.Any(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-
         internal static void RunInvokes()
         {
             foreach (Invocation i in s_Invokes.ToArray())

@@ -77,11 +77,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Lifecycle.ScheduleDestroy(obj, Time.time + t);
         }
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            Lifecycle.DestroyNow(obj);
-        }
 
         public static void DontDestroyOnLoad(Object target)
         {

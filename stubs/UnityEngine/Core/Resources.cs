@@ -24,8 +24,8 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         static readonly string[] s_TextExtensions = { ".json", ".txt", ".bytes", ".xml", ".csv" };
 
-        /// <summary>Stand-in only: the folder that holds the assets (Resources/ beside the program).</summary>
-        public static string RootPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        // The folder that holds the assets: Resources/ beside the program.
+        static readonly string RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -93,21 +93,5 @@ namespace UnityEngine
             tex.Apply();
             return tex;
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            string dir = Path.Combine(RootPath, path);
-            if (!Directory.Exists(dir)) return list.ToArray();
-            foreach (string f in Directory.GetFiles(dir))
-            {
-                string name = Path.GetFileName(f);
-                int dot = name.IndexOf('.');
-                if (Load(path + "/" + (dot < 0 ? name : name.Substring(0, dot)), typeof(T)) is T t && !list.Contains(t)) list.Add(t);
-            }
-            return list.ToArray();
-        }
-
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
     }
 }

@@ -8,11 +8,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
+        internal void Complete() { isDone = true; }
     }
 }
 
@@ -29,8 +25,6 @@ namespace UnityEngine.SceneManagement
     {
         internal Scene(string name) { this.name = name; }
         public string name { get; }
-        public bool IsValid() => name != null;
-        public bool isLoaded => name != null;
     }
 
     public static class SceneManager
@@ -41,7 +35,6 @@ namespace UnityEngine.SceneManagement
         static AsyncOperation s_PendingOp;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
 
         public static Scene GetActiveScene() => new Scene(s_ActiveScene);
 
@@ -54,7 +47,7 @@ namespace UnityEngine.SceneManagement
             return s_PendingOp;
         }
 
-        internal static void Reset() { s_ActiveScene = ""; s_Pending = null; s_PendingOp = null; sceneLoaded = null; sceneUnloaded = null; }
+        internal static void Reset() { s_ActiveScene = ""; s_Pending = null; s_PendingOp = null; sceneLoaded = null; }
 
         internal static void RunPending()
         {
@@ -70,9 +63,7 @@ namespace UnityEngine.SceneManagement
             string old = s_ActiveScene;
             foreach (GameObject go in Lifecycle.Objects.ToArray())
                 if (!go.m_Destroyed && go.transform.parent == null && go.m_Scene == old) Lifecycle.DestroyNow(go);
-            if (old != "") sceneUnloaded?.Invoke(new Scene(old));
             s_ActiveScene = sceneName;
-            Engine.s_LevelLoadTime = Time.time;
             Debug.Log("[Scene] loaded " + sceneName);
             sceneLoaded?.Invoke(new Scene(sceneName), LoadSceneMode.Single);
         }
