@@ -87,20 +87,14 @@ namespace UnityEngine
     {
         static Screen()
         {
-            Engine.Resetting += () => { width = 1080; height = 1920; orientation = ScreenOrientation.Portrait; };
+            Engine.Resetting += () => orientation = ScreenOrientation.Portrait;
         }
 
-        /// A portrait phone screen; the host may change it with SetResolution.
-        public static int width { get; private set; } = 1080;
-        public static int height { get; private set; } = 1920;
+        /// A portrait phone screen.
+        public static int width => 1080;
+        public static int height => 1920;
 
         /// Kept as set: the desktop host has no display to rotate, so width and height stay as they are.
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 }
