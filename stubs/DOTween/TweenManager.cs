@@ -99,6 +99,5 @@ namespace DG.Tweening.Core.Enums
     /// </summary>
     internal enum UpdateMode
     {
-        Update
     }
 }

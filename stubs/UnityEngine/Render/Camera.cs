@@ -16,7 +16,6 @@ namespace UnityEngine
 
         [SerializeField] float m_FieldOfView = 60f;
         [SerializeField] float m_NearClipPlane = 0.3f;
-        [SerializeField] float m_FarClipPlane = 1000f;
 
         public Camera()
         {
@@ -43,8 +42,6 @@ namespace UnityEngine
             set => m_FieldOfView = 2f * MathF.Atan(24f * 0.5f / value) * 180f / MathF.PI;
         }
 
-        public float nearClipPlane { get => m_NearClipPlane; set => m_NearClipPlane = value; }
-        public float farClipPlane { get => m_FarClipPlane; set => m_FarClipPlane = value; }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public float aspect => (float)Screen.width / Screen.height;
@@ -74,13 +71,11 @@ namespace UnityEngine
 
     public enum ScreenOrientation
     {
-        Unknown = 0,
         Portrait = 1,
         PortraitUpsideDown = 2,
         LandscapeLeft = 3,
         Landscape = 3,
         LandscapeRight = 4,
-        AutoRotation = 5,
     }
 
     public static class Screen

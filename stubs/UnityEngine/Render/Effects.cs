@@ -20,9 +20,6 @@ namespace UnityEngine
     {
         [System.NonSerialized] bool m_Playing;
 
-        /// Playing: from Play until Stop (a looping system, Unity's default).
-        public bool isPlaying => m_Playing;
-
         /// Plays this system and, by default, those under it; a system on an inactive object does not play.
         public void Play(bool withChildren = true)
         {
@@ -30,11 +27,6 @@ namespace UnityEngine
             {
                 if (p.gameObject.activeInHierarchy) p.m_Playing = true;
             }
-        }
-
-        public void Stop(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Family(withChildren)) p.m_Playing = false;
         }
 
         IEnumerable<ParticleSystem> Family(bool withChildren)

@@ -49,11 +49,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3[] normals
-        {
-            get => (Vector3[])m_Normals.Clone();
-            set { if (Fits(value, "normals")) m_Normals = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
-        }
+        public Vector3[] normals => (Vector3[])m_Normals.Clone();
 
         public Vector2[] uv
         {
@@ -135,12 +131,6 @@ namespace UnityEngine
         [SerializeField] Mesh m_Mesh;
         // Whether m_Mesh is this filter's own instance (made by the mesh getter or given to the setter).
         [NonSerialized] bool m_Owned;
-
-        public Mesh sharedMesh
-        {
-            get => m_Mesh;
-            set { m_Mesh = value; m_Owned = false; }
-        }
 
         /// This filter's own mesh: a shared mesh is copied once on first access, as in Unity, so edits
         /// do not reach other objects using it; with none, an empty mesh is made.

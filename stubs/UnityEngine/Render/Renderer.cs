@@ -21,18 +21,11 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [SerializeField] Material[] m_Materials = new Material[0];
         // Whether slot 0 holds this renderer's own instance, made by the material getter.
         [NonSerialized] bool m_Owned;
 
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-
-        public Material sharedMaterial
-        {
-            get => m_Materials.Length > 0 ? m_Materials[0] : null;
-            set => SetFirst(value);
-        }
+        public Material sharedMaterial => m_Materials.Length > 0 ? m_Materials[0] : null;
 
         /// The first material, copied on first access ("<name> (Instance)") so changes stay on this
         /// renderer, as in Unity; assigning one makes it the shared material again.

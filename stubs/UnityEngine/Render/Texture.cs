@@ -48,13 +48,10 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
-        /// pivot is relative to the rect (0..1); only the texture and rect are kept.
+        /// pivot is relative to the rect (0..1); nothing reads the texture, rect or pivot back, so none is kept.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite();
         }
     }
 }

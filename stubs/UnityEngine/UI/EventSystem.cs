@@ -32,11 +32,6 @@ namespace UnityEngine.EventSystems
         // Stand-in (host): true while the host's pointer is on UI; default false.
         public static bool PointerOverUI { get; set; }
 
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
-        }
-
         public bool IsPointerOverGameObject(int pointerId)
         {
             return PointerOverUI;

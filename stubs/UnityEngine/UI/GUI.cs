@@ -7,9 +7,9 @@ namespace UnityEngine
     public sealed class Event
     {
         // The event OnGUI is handling; null outside OnGUI.
-        public static Event current { get; set; }
+        public static Event current { get; }
 
-        public EventType type { get; set; }
+        public EventType type { get; }
     }
 
     public class GUI

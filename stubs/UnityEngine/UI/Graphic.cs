@@ -26,7 +26,6 @@ namespace UnityEngine.UI
                 if (s_DefaultUI == null) s_DefaultUI = new Material { name = "Default UI Material" };
                 return s_DefaultUI;
             }
-            set { m_Material = value; }
         }
     }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId { get; set; }
-        public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -53,7 +52,7 @@ namespace UnityEngine
         public static void SetTouch(Vector2 position, TouchPhase phase)
         {
             s_Touches.Clear();
-            s_Touches.Add(new Touch { fingerId = 0, position = position, phase = phase });
+            s_Touches.Add(new Touch { fingerId = 0, phase = phase });
             SetMouse(new Vector3(position.x, position.y, 0f), phase != TouchPhase.Ended && phase != TouchPhase.Canceled);
         }
 

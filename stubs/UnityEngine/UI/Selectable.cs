@@ -39,7 +39,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
     }
 
@@ -63,7 +62,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         protected virtual void Set(float input, bool sendCallback = true)
@@ -95,10 +93,7 @@ namespace UnityEngine.UI
         public SubmitEvent onEndEdit
         {
             get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
         }
-
-        public bool isFocused => m_AllowInput;
 
         // As in Unity, the field takes the focus at its next LateUpdate.
         public void ActivateInputField()
