@@ -43,6 +43,7 @@ public class CompleteGyroViewControl : ViewBaseControl<ICompleteGyroView>
         GetInterface().SaveGyroName();
         Dictionary<string, object> param = (Dictionary<string, object>)TempMessage.Get("GENERATE_GYRO_INFO");
         UserGyroInfo generateGyroInfo = (UserGyroInfo)param["generateGyroInfo"];
+        EventCenter.Broadcast(EventCode.RESET_BOTTOM_BAR_VIEW);
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene");
     }
 

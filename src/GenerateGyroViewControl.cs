@@ -184,6 +184,7 @@ public class GenerateGyroViewControl : ViewBaseControl<IGenerateGyroView>
         // Released before the scene load, as OnViewControlDisable also does; the manager is
         // therefore released twice on this path.
         MMOSingleton<GenerateManager>.Instance.OnRelease();
+        EventCenter.Broadcast(EventCode.RESET_BOTTOM_BAR_VIEW);
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene");
     }
 }

@@ -81,6 +81,7 @@
      {
          MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/select_03");
          MMOSingleton<GyroStandManager>.Instance.RecycleAllGyro();
+         EventCenter.Broadcast(EventCode.RESET_BOTTOM_BAR_VIEW);
          MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene");
      }
 

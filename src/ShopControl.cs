@@ -378,6 +378,7 @@ public class ShopControl : ViewBaseControl<IShopView>
     private void ReturnMainScene()
     {
         MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/select_03");
+        EventCenter.Broadcast(EventCode.RESET_BOTTOM_BAR_VIEW);
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene");
     }
     //获取金币是否足够

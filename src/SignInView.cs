@@ -444,6 +444,7 @@ public class SignInView : ViewClass
         textName.color = Color.yellow;
 
         Singleton<UserDataRoot>.Instance.GetUserData().GetInfo().Gold += gold;
+        EventCenter.Broadcast(EventCode.UPDATE_USER_MONEY);
         string text = string.Format("恭喜你获得 {0} 金币", gold);
         Singleton<DialogControl>.Instance.ShowInfoDialog(text);
 
@@ -503,6 +504,7 @@ public class SignInView : ViewClass
             string text = string.Format("{0} 图纸已经获得, 自动转换为相同价值的货币 {1}Bt", design.Name, design.GoldPrice);
 
             Singleton<UserDataRoot>.Instance.GetUserData().GetInfo().Gold += design.GoldPrice;
+            EventCenter.Broadcast(EventCode.UPDATE_USER_MONEY);
             Singleton<DialogControl>.Instance.ShowInfoDialog(text);
         }
         else

@@ -39,6 +39,7 @@ public class TopBarView : ViewClass
         }
         EventCenter.Broadcast(EventCode.HIDE_SHOW_GYRO);
         Debug.Log("ReturnBtnOnClick OnClick");
+        EventCenter.Broadcast(EventCode.RESET_BOTTOM_BAR_VIEW);
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene");
     }
 

@@ -65,5 +65,6 @@ public class TreasureBoxView : ViewClass
     private void RemoveTreasureBox(UserTreasureBoxInfo boxInfo)
     {
         Singleton<UserDataRoot>.Instance.GetUserTreasureBoxData().GetInfos().InfosList.Remove(boxInfo);
+        UpdateTreasureBoxShow();
     }
 }

@@ -138,6 +138,7 @@ namespace Player
             Text text = t.GetComponent<Text>();
             sb.Append(' ', depth * 2).Append(t.name);
             if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(": ").Append(text.text.Replace("\n", " "));
+            if (t.GetComponent<InputField>() is InputField f && f.text.Length > 0) sb.Append(": ").Append(f.text);
             if (t.GetComponent<Toggle>() is Toggle tg) sb.Append(tg.isOn ? " [on]" : " [off]");
             sb.Append('\n');
             foreach (Transform child in t) Print(child, depth + 1, sb);

@@ -36,6 +36,7 @@ namespace Game.Tests
             Assert.True(SignIn.giftInfos[0].haveAccess);
             Assert.Equal(2, SignIn.currentDay);
             Assert.Equal("5888", Get<Text>("AwardPanel/Text").text);
+            Assert.Equal("5888", Get<Text>("TopBarView(Clone)/Gold/Text").text);
 
             Run("click GetRewardBtn");
             Assert.Equal(5888, User.Gold);
@@ -123,6 +124,10 @@ namespace Game.Tests
             Run("click GyroCollectView(Clone)/ReturnButton", "wait 0.5");
             Assert.Equal("01.MainScene", Scene);
             Assert.DoesNotContain(tabs, t => Lit(t.Item1) || !Get<Toggle>("Groups/" + t.Item1).interactable);
+
+            Run("toggle ShopTog on", "wait 0.5", "click ShopView(Clone)/ReturnBtn", "wait 0.5");
+            Assert.Equal("01.MainScene", Scene);
+            Assert.DoesNotContain(tabs, t => Lit(t.Item1) || !Get<Toggle>("Groups/" + t.Item1).interactable);
         }
 
         [Fact]
@@ -166,6 +171,8 @@ namespace Game.Tests
             Assert.True(Singleton<UserDataRoot>().GetUserGyroSkinData().GetInfos().InfosList.Any(s => s.Name == prize)
                 || Singleton<UserDataRoot>().GetUserGyroDesignData().GetInfos().InfosList.Any(d => d.Name == prize));
             Assert.Equal(new[] { locked }, Singleton<UserDataRoot>().GetUserTreasureBoxData().GetInfos().InfosList);
+            Assert.Throws<ArgumentException>(() => Run("click TreasureBoxView(Clone)/Content/1"));
+            Assert.Equal(gold, User.Gold);
 
             Run("click closeAwardBtn");
             Assert.Equal(1, Host.Find("TreasureBoxView(Clone)/Content").transform.childCount);
