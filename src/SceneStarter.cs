@@ -16,8 +16,9 @@ public static class SceneStarter
 
     private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        // The views of the scene left behind are hidden; they stay cached for the next GetView.
-        if (scene.name != "00.LoginScene")
+        // The views of the scene left behind are hidden; they stay cached for the next GetView
+        // (no UIManager yet before the persistent root, nor in the tool scenes).
+        if (Object.FindObjectOfType<UIManager>() != null)
         {
             MMOSingleton<UIManager>.Instance.CloseAllView(false);
         }
@@ -69,6 +70,10 @@ public static class SceneStarter
                 GameObject manager = new GameObject("illustratedSceneManager");
                 manager.AddComponent<illustratedSceneManager>().mainCamera = illustratedCamera.GetComponent<Camera>();
                 ShowBars();
+                break;
+            default:
+                // 工具场景(编辑器与测试脚本)：场景物体来自 Prefabs/Scene/Tools 下同名的预制体
+                Object.Instantiate(Resources.Load<GameObject>("Prefabs/Scene/Tools/" + scene.name));
                 break;
         }
     }

@@ -8,25 +8,6 @@ namespace Game.Tests
 {
     public class BattleTests : GameTest
     {
-        /// <summary>A finished gyro of the starter skin and blueprints 1..3, added as GenerateManager and CompleteGyroView add one.</summary>
-        static UserGyroInfo AddGyro(int durability = 100)
-        {
-            int id = MMOSingleton<GenerateManager>.Instance.GetNextGyroIndex();
-            var gyro = new UserGyroInfo { ID = id, Name = "陀螺_" + id, Complete = 1, Durability = durability };
-            UserGyroComInfo[] coms = { gyro.ComInfo_1, gyro.ComInfo_2, gyro.ComInfo_3 };
-            for (int i = 0; i < 3; i++)
-            {
-                UserGyroDesignInfo design = Singleton<UserDataRoot>().GetUserGyroDesignData().GetInfos().InfosList[i];
-                coms[i].SkinBaseInfo = Singleton<UserDataRoot>().GetUserGyroSkinData().GetInfos().InfosList[0];
-                coms[i].DesignBaseInfo = design;
-                coms[i].comJson = design.ComJson;
-                coms[i].Score = 1;
-                coms[i].GetBaseAttribute();
-            }
-            Singleton<UserDataRoot>().GetUserGyroData().GetInfos().InfosList.Add(gyro);
-            return gyro;
-        }
-
         static UserInfo User() => Singleton<UserDataRoot>().GetUserData().GetInfo();
         static Dictionary<string, object> BattleInfo() => (Dictionary<string, object>)TempMessage.Get("BATTLE_INFO");
         static bool Shown(string view) => Show().Contains(view + "(Clone)");

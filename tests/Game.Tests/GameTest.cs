@@ -60,6 +60,25 @@ namespace Game.Tests
         protected static string Show() => Host.Show();
         protected static T Singleton<T>() where T : class, new() => global::Singleton<T>.Instance;
 
+        /// <summary>A finished gyro of the starter skin and blueprints 1..3, added as GenerateManager and CompleteGyroView add one.</summary>
+        protected static UserGyroInfo AddGyro(int durability = 100)
+        {
+            int id = MMOSingleton<GenerateManager>.Instance.GetNextGyroIndex();
+            var gyro = new UserGyroInfo { ID = id, Name = "陀螺_" + id, Complete = 1, Durability = durability };
+            UserGyroComInfo[] coms = { gyro.ComInfo_1, gyro.ComInfo_2, gyro.ComInfo_3 };
+            for (int i = 0; i < 3; i++)
+            {
+                UserGyroDesignInfo design = Singleton<UserDataRoot>().GetUserGyroDesignData().GetInfos().InfosList[i];
+                coms[i].SkinBaseInfo = Singleton<UserDataRoot>().GetUserGyroSkinData().GetInfos().InfosList[0];
+                coms[i].DesignBaseInfo = design;
+                coms[i].comJson = design.ComJson;
+                coms[i].Score = 1;
+                coms[i].GetBaseAttribute();
+            }
+            Singleton<UserDataRoot>().GetUserGyroData().GetInfos().InfosList.Add(gyro);
+            return gyro;
+        }
+
         /// <summary>Boots, waits out the splash and lands in the main scene.</summary>
         protected static void StartToMainScene()
         {

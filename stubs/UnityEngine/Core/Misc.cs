@@ -44,7 +44,8 @@ namespace UnityEngine
         static string s_PersistentDataPath;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string version => "1.0";
-        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
+        /// <summary>The folder that holds Resources/, as the editor's Assets folder does.</summary>
+        public static string dataPath => Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory);
         public static string persistentDataPath
         {
             get => s_PersistentDataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GyroGame");
