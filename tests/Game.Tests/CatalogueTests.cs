@@ -51,12 +51,9 @@ namespace Game.Tests
         [Fact]
         public void CarvingScoreIsOneForTheBlueprintItselfAndBelowForAnother()
         {
-            Dictionary<float, float> Profile(int id) => JsonUtilityProfile(Data.GetGyroDesginData().GetInfoById(id).ComJson);
-            Assert.Equal(1.0, GyroUtility.Score(Profile(2), Profile(2)), 6);
-            Assert.True(GyroUtility.Score(Profile(2), Profile(5)) < 1.0);
+            Dictionary<float, float> Blueprint(int id) => Profile(Data.GetGyroDesginData().GetInfoById(id).ComJson);
+            Assert.Equal(1.0, GyroUtility.Score(Blueprint(2), Blueprint(2)), 6);
+            Assert.True(GyroUtility.Score(Blueprint(2), Blueprint(5)) < 1.0);
         }
-
-        static Dictionary<float, float> JsonUtilityProfile(string json)
-            => UnityEngine.JsonUtility.FromJson<SerializationDictionary<float, float>>(json).ToDictionary();
     }
 }

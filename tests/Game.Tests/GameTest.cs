@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -59,6 +60,9 @@ namespace Game.Tests
         protected static string Run(params string[] commands) => string.Concat(commands.Select(Host.Execute));
         protected static string Show() => Host.Show();
         protected static T Singleton<T>() where T : class, new() => global::Singleton<T>.Instance;
+
+        /// <summary>A part's profile (layer height to radius) from its JSON, as GenerateGyro reads it.</summary>
+        protected static Dictionary<float, float> Profile(string comJson) => JsonUtility.FromJson<SerializationDictionary<float, float>>(comJson).ToDictionary();
 
         /// <summary>A finished gyro of the starter skin and blueprints 1..3, added as GenerateManager and CompleteGyroView add one.</summary>
         protected static UserGyroInfo AddGyro(int durability = 100)

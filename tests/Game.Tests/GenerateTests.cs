@@ -21,7 +21,6 @@ namespace Game.Tests
         static string[] Grids() => Host.Find("Mask/Content").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
         static string Text(string path) => Host.Find(path).GetComponent<Text>().text;
         static GenerateGyro Part(int n) => GameObject.Find("gyro_com_" + n).GetComponent<GenerateGyro>();
-        static Dictionary<float, float> Profile(string comJson) => JsonUtility.FromJson<SerializationDictionary<float, float>>(comJson).ToDictionary();
         static string Radar(float value) => $"<color=#00ffff><b>{value}</b></color>";
 
         [Fact]

@@ -121,13 +121,15 @@ namespace Game.Tests
                 }
             }
 
+            void BackOnTheMainSceneWithNoTabLocked()
+            {
+                Assert.Equal("01.MainScene", Scene);
+                Assert.DoesNotContain(tabs, t => Lit(t.Item1) || !Get<Toggle>("Groups/" + t.Item1).interactable);
+            }
             Run("click GyroCollectView(Clone)/ReturnButton", "wait 0.5");
-            Assert.Equal("01.MainScene", Scene);
-            Assert.DoesNotContain(tabs, t => Lit(t.Item1) || !Get<Toggle>("Groups/" + t.Item1).interactable);
-
+            BackOnTheMainSceneWithNoTabLocked();
             Run("toggle ShopTog on", "wait 0.5", "click ShopView(Clone)/ReturnBtn", "wait 0.5");
-            Assert.Equal("01.MainScene", Scene);
-            Assert.DoesNotContain(tabs, t => Lit(t.Item1) || !Get<Toggle>("Groups/" + t.Item1).interactable);
+            BackOnTheMainSceneWithNoTabLocked();
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Player;
@@ -12,7 +11,6 @@ namespace Game.Tests
     /// <summary>The designers' tool scenes, each started on its own as the Player's --scene does.</summary>
     public class ToolSceneTests : GameTest
     {
-        static Dictionary<float, float> Profile(string comJson) => JsonUtility.FromJson<SerializationDictionary<float, float>>(comJson).ToDictionary();
 
         /// <summary>What the commands log.</summary>
         static string Logged(params string[] commands)
