@@ -92,13 +92,13 @@ public class PropGetter : Singleton<PropGetter>
     }
 
     /// <summary>
-    /// 从发放池中抽取一个图纸，池中没有该品质的图纸时返回 null（调用方改发皮肤）。
+    /// 从发放池中抽取一个玩家未拥有的图纸，池中没有该品质的未拥有图纸时返回 null（调用方改发皮肤）。
     /// 抽出的图纸不会自动移出发放池，需要时调用 RemoveDesignToCacheList
     /// </summary>
     public GyroDesignBaseInfo GetDesign(PropProbability prob)
     {
         AllEnum.RarityType rarity = GetRarityByProb(prob);
-        List<GyroDesignBaseInfo> designs = designHandOutPool.FindAll(info => info.RarityType == rarity);
+        List<GyroDesignBaseInfo> designs = designHandOutPool.FindAll(info => info.RarityType == rarity && !Singleton<UserDataRoot>.Instance.GetUserGyroDesignData().haveDesign(info.ID));
         if (designs.Count == 0)
         {
             return null;

@@ -68,6 +68,12 @@ namespace Game.Tests
             Assert.NotEmpty(handedOut);
             getter.ResetDesignHandOutPool();
             Assert.NotNull(getter.GetDesign(onlyS));
+
+            // A blueprint the player owns is never drawn: with every S blueprint owned, none is left (a box gives a skin).
+            foreach (GyroDesignBaseInfo info in Singleton<StaticDataRoot>().GetGyroDesginData().GetAllInfos().Values)
+                if (info.RarityType == AllEnum.RarityType.Grade_S)
+                    Singleton<UserDataRoot>().GetUserGyroDesignData().AddToList(new UserGyroDesignInfo(info));
+            Assert.Null(getter.GetDesign(onlyS));
         }
 
         sealed class RecordingState : IBattleState
