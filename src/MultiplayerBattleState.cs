@@ -113,13 +113,13 @@ public class MultiplayerBattleState : IBattleState
             // for this frame. The list is then cleared, so nothing carries over to the next frame.
             for (int i = 0; i < die_gyros.Count; i++)
             {
-                if (die_gyros[0] != null)
+                if (die_gyros[i] != null)
                 {
                     if (die_gyros.Count == 0)
                     {
                         win_name = die_gyros[0].name;
                     }
-                    PlayDieAction(die_gyros[0]);
+                    PlayDieAction(die_gyros[i]);
                 }
             }
             die_gyros.Clear();
@@ -269,7 +269,7 @@ public class MultiplayerBattleState : IBattleState
         else
         {
             // 另外一侧
-            oriPosition = new Vector3(-10, 10, -55);
+            oriPosition = new Vector3(-10, 10, 55);
         }
         
         gyro.transform.position = oriPosition;
@@ -382,12 +382,12 @@ public class MultiplayerBattleState : IBattleState
                 {
                     if (gyros[i].GetComponent<GyroInfo>().isDeath)
                     {
-                        return;
+                        break;
                     }
                     gyros[i].GetComponent<GyroInfo>().isDeath = true;
                     Debug.Log("CallGyroCollision直接判断死亡");
                     PlayDieAction(gyros[i]);
-                    return;
+                    break;
                 }
 
                 // Gyro On Hit.
@@ -461,6 +461,7 @@ public class MultiplayerBattleState : IBattleState
 
     private void PlayDieAction(GameObject gyro)
     {
+        gyro.GetComponent<GyroInfo>().isDeath = true;
         if (EnemyList.Contains(gyro))
         {
             EnemyList.Remove(gyro);
@@ -513,11 +514,12 @@ public class MultiplayerBattleState : IBattleState
 
     private void PlayPreDieAction()
     {
-        // die_gyros is rebuilt from scratch every frame from the current pre_die_gyros.
+        // die_gyros is rebuilt from scratch every frame from the current pre_die_gyros. A top that
+        // has already died stays in pre_die_gyros until it is destroyed, but is skipped here.
         die_gyros.Clear();
         foreach (GameObject gyro in pre_die_gyros)
         {
-            if (gyro == null)
+            if (gyro == null || gyro.GetComponent<GyroInfo>().isDeath)
                 continue;
             GyroController controller = gyro.GetComponent<GyroController>();
             // Tilt falls faster once it is nearly flat. For example, tilt 50 takes 0.25 s at 120/s

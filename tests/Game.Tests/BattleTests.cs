@@ -134,6 +134,20 @@ namespace Game.Tests
             Assert.Equal(new[] { "Player_1", "Player_2", "Player_3" }, InBattle("Player").Select(g => g.name).OrderBy(n => n));
             Assert.Equal(3, InBattle("Enemy").Count());
 
+            // Two gyros whose spin runs out in the same frame both die in it. A dead gyro is not run down
+            // again, and lying on another gyro it holds up none of the others.
+            GyroController[] dead = InBattle("Player").Where(g => g.name != "Player_3").ToArray();
+            foreach (GyroController g in dead) (g.enabled, g.CurRotateSpeed) = (false, 1);
+            Engine.Step();
+            Assert.All(dead, g => Assert.False(g.GetComponent<CapsuleCollider>().enabled));
+            GyroController[] live = InBattle("Enemy").Concat(InBattle("Player").Where(g => g.name == "Player_3")).ToArray();
+            Vector3[] at = live.Select(g => g.CurPosirion).ToArray();
+            float slope = dead[0].Slope;
+            dead[0].transform.position = dead[0].CurPosirion = live[0].transform.position;
+            Engine.Step();
+            Assert.Equal(slope, dead[0].Slope);
+            Assert.All(live.Select((g, i) => g.CurPosirion - at[i]), moved => Assert.NotEqual(Vector3.zero, moved));
+
             WaitForResult();
             string loser = (string)BattleInfo()["loser"], winner = loser == "Player" ? "Enemy" : "Player";
             Assert.DoesNotContain(InBattle(loser), g => g.GetComponent<CapsuleCollider>().enabled);
