@@ -64,8 +64,9 @@ public class AccountingView : ViewBase<IAccountingView>,IAccountingView
         Dictionary<string,object> battleInfo = (Dictionary<string, object>)TempMessage.Get("BATTLE_INFO");
         // The gameTime entry must be boxed as a float, or the unboxing cast throws.
         gameTime = (float)battleInfo["gameTime"];
-        // Only the seconds text is set; the minutes text is left untouched.
-        timeMiao.text = gameTime.ToString("00");
+        // Whole minutes go to the minutes text and the rest to the seconds text; 75 s shows 01 and 15.
+        timeFen.text = ((int)gameTime / 60).ToString("00");
+        timeMiao.text = (gameTime % 60).ToString("00");
 
         UpdateWinnerIcon((string)battleInfo["loser"]);
         Debug.Log("battleInfobattleInfo" + (string)battleInfo["loser"]);

@@ -59,6 +59,6 @@ public class FollowTarget : MonoBehaviour
             Time.deltaTime * moveSpeed * 0.2f);
         // For example, a distance of 3 gives 30, while 8 gives 80, which is clamped to 65.
         var value = Mathf.Clamp(dis * fieldOffest, minValue, maxValue);
-        _camera.focalLength = Mathf.Lerp(_camera.fieldOfView, value, Time.deltaTime * moveSpeed);
+        _camera.fieldOfView = Mathf.Lerp(_camera.fieldOfView, value, Time.deltaTime * moveSpeed);
     }
 }

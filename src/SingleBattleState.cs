@@ -329,14 +329,15 @@ public class SingleBattleState : IBattleState
     {
         Vector3 directionVec = (Vector3)battleInfo["direction"];
         Vector3 oriPos = new Vector3(-10, 10, 55);
-        // Rightward swipe launches the enemy from the far side at z 55, otherwise from z -55.
+        // The enemy launches from the far side at z 55, mirrored on x: x 10 after a rightward
+        // swipe, otherwise x -10.
         if (directionVec.x > 0.1f)
         {
             oriPos = new Vector3(10, 10, 55);
         }
         else
         {
-            oriPos = new Vector3(-10, 10, -55);
+            oriPos = new Vector3(-10, 10, 55);
         }
 
         gyro.transform.position = oriPos;
