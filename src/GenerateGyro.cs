@@ -168,6 +168,7 @@ public class GenerateGyro : MonoBehaviour {
         vertices = new List<Vector3>();
         triangles = new List<int>();
         UV = new List<Vector2>();
+        _radius = 0;
         // With 20 details each step is 2π/20, which is about 0.314 radians.
         EachAngle = 2 * Mathf.PI / details;
 
@@ -190,8 +191,7 @@ public class GenerateGyro : MonoBehaviour {
                 }
             }
 
-            // _radius only ever grows here, and it is not reset between builds, so the largest
-            // radius from an earlier build carries over.
+            // _radius is reset above, so it is the largest radius of this build.
             _radius = Mathf.Max(r, _radius);
             GenerateCylinder(i, r);
         }
@@ -279,9 +279,9 @@ public class GenerateGyro : MonoBehaviour {
 
         // 底面圆顶点
         if (_layer == 0) {
-            // The float step can land a point past 2π, so each ring holds about details + 1 or
-            // details + 2 points. FillTriangles assumes details + 1 points per ring.
-            for (float i = 0; i <= 2*Mathf.PI + EachAngle; i += EachAngle) {
+            // Stopping half a step past 2π keeps each ring at details + 1 points, 0 to 2π, wherever
+            // the float steps land. FillTriangles assumes details + 1 points per ring.
+            for (float i = 0; i < 2*Mathf.PI + EachAngle / 2; i += EachAngle) {
                 Vector3 v;
                 float h = _layer * Height;  // 高度
                 if (i == 2 * Mathf.PI + EachAngle) {  // 此处有<2个拆分出的点， 原因是因为切片方法计算得到的下一个角度等于2Pai
@@ -300,7 +300,7 @@ public class GenerateGyro : MonoBehaviour {
         }
 
         // 顶面圆的顶点 使用一个新集合遍历
-        for (float i = 0; i <= 2 * Mathf.PI + EachAngle; i += EachAngle) {
+        for (float i = 0; i < 2 * Mathf.PI + EachAngle / 2; i += EachAngle) {
             Vector3 v;
             float h = (_layer+1) * Height;  // 高度
             if (i == 2 * Mathf.PI + EachAngle) {  // 此处有<2个拆分出的点， 原因是因为切片方法计算得到的下一个角度等于2Pai
@@ -324,8 +324,8 @@ public class GenerateGyro : MonoBehaviour {
     // 填充圆柱之间的三角形
     private void FillTriangles() {
         for (int i = 0; i < layer; i++) {
-            // When j reaches details, j+1 reaches into the next ring.
-            for (int j = 0; j <= details; j++) {  // 一个面周长的每一个点，加上闭合时需要的点， 所以复制的时候需要使用 <= 要算多一个相同的点
+            // The last j + 1 is the ring's closing point at 2π, so no face reaches into the next ring.
+            for (int j = 0; j < details; j++) {  // 一个面周长的每一个点，加上闭合时需要的点
                 // Ring i starts at index i*(details+1). With details 20, ring 3 starts at 63.
                 int curMarginIndex = (i) * (details + 1); // 当前层数的index起始
                 int upMarginIndex = (i + 1) * (details + 1); // 反正顶面下 层数点排列
@@ -359,8 +359,8 @@ public class GenerateGyro : MonoBehaviour {
             TopCapping_v.Add(topV);
             DownCapping_v.Add(downV);
             // 将圆从XZ平面([-r,r],0,[-r,r])缩放到XY平面([0,1],[0,1])
-            Vector2 topU = new Vector2(0.5f + (topV.x - 0) / (up_current_r * 2), 0.5f + (topV.z - 0) / (up_current_r * 2));
-            Vector2 downU = new Vector2(0.5f + (downV.x - 0) / (down_current_r * 2), 0.5f + (downV.z - 0) / (down_current_r * 2));
+            Vector2 topU = new Vector2(0.5f + Mathf.Sin(i) / 2, 0.5f + Mathf.Cos(i) / 2);
+            Vector2 downU = new Vector2(0.5f + Mathf.Sin(i) / 2, 0.5f + Mathf.Cos(i) / 2);
             TopCapping_u.Add(topU);
             DownCapping_u.Add(downU);
         }
@@ -478,8 +478,8 @@ public class GenerateGyro : MonoBehaviour {
             Vector3 worldPoint = transform.TransformPoint(vertexs[i]);
 
             // 因为实际建模会超出碰撞范围，所以需要实际裁剪计算
-            if (!layer_2_rad.ContainsKey(worldPoint.y)) { // 陀螺中途停止重新创造后的层级创建
-                layer_2_rad.Add(worldPoint.y, Radius);
+            if (!layer_2_rad.ContainsKey(vertexs[i].y)) { // 陀螺中途停止重新创造后的层级创建
+                layer_2_rad.Add(vertexs[i].y, Radius);
             }
 
             Vector3 center;
@@ -502,8 +502,8 @@ public class GenerateGyro : MonoBehaviour {
                 // When the cut volume reaches the axis, the radius of that layer becomes 0 and the
                 // vertex is pulled onto the axis.
                 if (Cut_body.GetComponent<Collider>().bounds.Contains(center)) {
-                    layer_2_rad[worldPoint.y] = 0;
-                    vertexs[i] = center;
+                    layer_2_rad[vertexs[i].y] = 0;
+                    vertexs[i] = new Vector3(0, vertexs[i].y, 0);
                     ic_change = true;
                     isPassCenter = true;
                 }
@@ -514,15 +514,15 @@ public class GenerateGyro : MonoBehaviour {
                     dirMag = Mathf.Min(dirMag, worldDir.magnitude);
                     dirMag = Mathf.Max(dirMag, 0);
                     float r = 0;
-                    layer_2_rad.TryGetValue(worldPoint.y, out r);
+                    layer_2_rad.TryGetValue(vertexs[i].y, out r);
                     // A layer's radius only shrinks, so a later shallower hit cannot restore it.
                     if (dirMag >= r) {
                         dirMag = r;
                     }
                     else{
-                        layer_2_rad[worldPoint.y] = dirMag;
+                        layer_2_rad[vertexs[i].y] = dirMag;
                     }
-                    vertexs[i] = center + dircation.normalized * dirMag;
+                    vertexs[i] = new Vector3(0, vertexs[i].y, 0) + dircation.normalized * dirMag;
                     ic_change = true;
                     isTriggerGyro = true;
                 }
