@@ -74,9 +74,8 @@ public class EditorGyro : MonoBehaviour
             default:
                 break;
         }
-        // There are 51 slots, filled in dictionary enumeration order. Slots with no entry keep
-        // zero height and zero radius.
-        this.GyroInfo = new HeightAndRadius[51];
+        // One slot per entry, filled in dictionary enumeration order.
+        this.GyroInfo = new HeightAndRadius[EdiGyroCom.GenerateInfo.Count];
         int count = 0;
         foreach (var ele in EdiGyroCom.GenerateInfo)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Player;
@@ -28,6 +29,8 @@ namespace Game.Tests
         {
             StartToMainScene();
             UserGyroInfo gyro = AddGyro();
+            // Part 2 is saved with two layers only.
+            gyro.ComInfo_2.comJson = JsonUtility.ToJson(new SerializationDictionary<float, float>(new Dictionary<float, float> { [0f] = 0.1f, [0.04f] = 0.1f }));
             Run("quit");
             Engine.Reset();
             ResetGameStatics();
@@ -40,14 +43,26 @@ namespace Game.Tests
             Assert.NotNull(Host.Find("Canvas/Image").GetComponent<RawImage>().texture);
 
             tool.GyroInfo[0].Radius = 0.2f;
+            part.details = 12;   // a coarser detail set in the inspector
             Run("click ModifyCom", "click GetJson");
             Assert.Equal(0.2f, part.GenerateInfo[0f]);
             Assert.Equal(part.GenerateInfo, Profile(tool.ModifyComJson));
+            // Each face joins points at most one detail step apart around the axis.
+            Vector3[] points = part.GetComponent<MeshFilter>().mesh.vertices;
+            int[] faces = part.GetComponent<MeshFilter>().mesh.triangles;
+            Vector3 Flat(int i) => Vector3.Scale(points[faces[i]], new Vector3(1, 0, 1));
+            for (int t = 0; t < faces.Length; t += 3)
+                for (int k = 0; k < 3; k++)
+                    Assert.InRange(Vector3.Angle(Flat(t + k), Flat(t + (k + 1) % 3)), 0f, 30.01f);
 
             Run("click BuildGyro");
             GyroController built = UnityEngine.Object.FindObjectOfType<GyroController>();
             Assert.False(built.enabled);
             Assert.Equal(new Vector3(-0.34f, 0, 0), built.transform.position);
+
+            tool.ComType = AllEnum.GyroComType.Center;
+            Run("click LocalCom", "click ModifyCom");
+            Assert.Equal(Profile(gyro.ComInfo_2.comJson), part.GenerateInfo);
         }
 
         [Fact]
