@@ -17,8 +17,7 @@ public class CutBaseData
 
         if (mInfosDict.TryGetValue(infoId, out _info))
         {
-            // The format uses only {0}, so infoId is not printed.
-            Debug.LogFormat("从缓存中读取:{0}", fileHead, infoId);
+            Debug.LogFormat("从缓存中读取:{0}", fileHead + infoId);
             return _info;
         }
         else

@@ -134,8 +134,7 @@ public class GenerateGyroView : ViewBase<IGenerateGyroView>, IGenerateGyroView
         // highlighted.
         if (CurrentBtn != null)
         {
-            // Color takes 0..1 floats, so 255 and 200 are both clamped to full channel intensity.
-            CurrentBtn.GetComponent<Image>().color = new Color(255, 255, 255, 255);
+            CurrentBtn.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             CurrentBtn.transform.localScale = Vector3.one * 0.7f;
         }
         switch (cutId)
@@ -155,7 +154,7 @@ public class GenerateGyroView : ViewBase<IGenerateGyroView>, IGenerateGyroView
         }
         // An id other than 1..3 leaves CurrentBtn at its previous button, and null on the first
         // call, which throws here.
-        CurrentBtn.GetComponent<Image>().color = new Color(255, 255, 255, 200);
+        CurrentBtn.GetComponent<Image>().color = new Color32(255, 255, 255, 200);
         CurrentBtn.transform.localScale = Vector3.one;
     }
 

@@ -481,11 +481,9 @@ public class SelectSkinAndDesignView : ViewBase<ISelectSkinAndDesignView>, ISele
         if (gridDict.ContainsKey(id))
         {
             go = gridDict[id];
-            // SetActive runs before the null check, so a destroyed cached entry throws here
-            // instead of reaching the removal branch below.
-            go.SetActive(true);
             if (go != null)
             {
+                go.SetActive(true);
                 Debug.LogFormat("从缓存中读取Grid:{0}", id);
                 go.GetComponent<GridInfo>().GridID = id;
                 return go;
