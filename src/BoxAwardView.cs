@@ -139,7 +139,7 @@ public class BoxAwardView : ViewClass
             yield break;
         }
 
-        if (TimeTool.GetLeadTimeSpan(boxInfo.GetBoxDate).TotalSeconds> boxInfo.LockTime)
+        if (TimeTool.GetLeadTimeSpan(boxInfo.GetBoxDate).TotalSeconds> boxInfo.TotalLockTime)
         {
             boxInfo.UnLock = true;
             UnLockTreasureBox();
@@ -147,7 +147,7 @@ public class BoxAwardView : ViewClass
         }
         
         int timeSpan= (int)TimeTool.GetLeadTimeSpan(boxInfo.GetBoxDate).TotalSeconds;
-        boxInfo.LockTime -= timeSpan;
+        boxInfo.LockTime = boxInfo.TotalLockTime - timeSpan;
         // The clamp keeps LockTime between 0 and TotalLockTime.
         boxInfo.LockTime = Mathf.Clamp(boxInfo.LockTime, 0, boxInfo.TotalLockTime);
         
@@ -175,7 +175,7 @@ public class BoxAwardView : ViewClass
         currentBoxInfo.UnLock = true;
         currentBoxInfo.LockTime = 0;
         boxUnLockTime.text = "解锁时间: " + TimeSpan.FromSeconds(0).ToString();
-        MMOSingleton<UIManager>.Instance.CloseView(this.gameObject);
+        CloseView();
     }
     
     public void ShowTreasureBoxPanel(UserTreasureBoxInfo boxInfo)

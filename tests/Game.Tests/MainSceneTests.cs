@@ -198,6 +198,10 @@ namespace Game.Tests
             Run("click TreasureBoxView(Clone)/Content/1", "wait 2");
             Assert.False(early.UnLock);
             Assert.InRange(early.LockTime, 197, 199);
+
+            // Reopened, the time since the box was got counts once, not again on top of the count so far.
+            Run("click closeBtn", "click TreasureBoxView(Clone)/Content/1", "wait 2");
+            Assert.InRange(early.LockTime, 197, 199);
         }
 
         [Fact]
