@@ -78,6 +78,11 @@ public class SignInView : ViewClass
                 Object.Destroy(t.GetChild(0).gameObject);
             }
         }
+        // A claimed skin leaves its model under the award icon; the next claim needs a new
+        // opening, so removing it here keeps it from showing over a later award.
+        var awardIcon = AwardPanel.transform.Find("icon");
+        if (awardIcon.childCount == 1)
+            Object.Destroy(awardIcon.GetChild(0).gameObject);
     }
 
     /// <summary>
@@ -255,10 +260,13 @@ public class SignInView : ViewClass
             // Day items must be named with a suffix after '_' holding a day from 1 to 7; that
             // number indexes giftInfos, so a name like "Day_3" maps to giftInfos[2].
             GiftInfo info = this.signInInfo.giftInfos[day - 1];
-            // A GridInfo is added on every enable and listeners are added in the Show*Item
-            // methods, so repeated openings stack components and click handlers on each day item.
-            var gridInfo = item.gameObject.AddComponent<GridInfo>();
+            // The GridInfo is added on the first opening only, and the listeners of the last
+            // opening are removed before the Show*Item methods add this opening's.
+            var gridInfo = item.GetComponent<GridInfo>();
+            if (gridInfo == null)
+                gridInfo = item.gameObject.AddComponent<GridInfo>();
             gridInfo.ID = day;
+            item.GetComponent<Button>().onClick.RemoveAllListeners();
             ActiveItem(item.gameObject, false);
             item.Find("goldImage").gameObject.SetActive(false);
             item.Find("icon/Image").GetComponent<RawImage>().enabled = false;
@@ -468,8 +476,8 @@ public class SignInView : ViewClass
         KUnityTools.ChangeGameObjectLayer(m, 5);
         m.transform.SetParent(model);
         m.transform.localPosition = new Vector3(0, 0, -10);
-        // Each skin claim multiplies the award icon scale by four again and adds another model
-        // child; only the RawImage scale reset above restores size, not the children.
+        // The award icon scale, reset to one above, is multiplied by four for the model; the
+        // model itself is removed in OnDisable.
         model.localScale = model.localScale * 4;
         m.GetComponent<Renderer>().material = CommonTool.GetSkinMat(skin.ResName);
 
@@ -594,8 +602,8 @@ public class SignInView : ViewClass
         IntroduceText.text = skinInfo.Introduce;
         propCountText.text = giftInfo.Count.ToString();
 
-        // A new close listener is added on each detail view, so closing runs every listener added
-        // so far.
+        // The close listener of the last detail view is replaced by this one.
+        DialogPanel.transform.GetComponent<Button>().onClick.RemoveAllListeners();
         DialogPanel.transform.GetComponent<Button>().onClick.AddListener(() =>
         {
             if (this.PropRawImage.transform.childCount == 1)
@@ -606,6 +614,7 @@ public class SignInView : ViewClass
         });
 
         var t = PropRawImage.transform;
+        t.localScale = new Vector3(1, 1, 1);
         PropRawImage.GetComponent<RawImage>().enabled = false;
         GameObject m = CommonTool.GetSkinGradeModel(skinInfo.RarityType);
         KUnityTools.ChangeGameObjectLayer(m, 5);
@@ -636,6 +645,7 @@ public class SignInView : ViewClass
         PropNameText.text = propName;
         PropNameText.color = CommonTool.GetColorByRarity(type);
         IntroduceText.text = Introduce;
+        DialogPanel.transform.GetComponent<Button>().onClick.RemoveAllListeners();
         DialogPanel.transform.GetComponent<Button>().onClick.AddListener(() =>
         {
             DialogPanel.SetActive(false);

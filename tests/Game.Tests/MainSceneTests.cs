@@ -47,6 +47,10 @@ namespace Game.Tests
             Assert.DoesNotContain("SignInView", screen);
             Assert.Contains("MainView", screen);
             Assert.False(effect.activeSelf);
+
+            // Opened again, each day keeps one GridInfo.
+            Run("click SignInBtn");
+            Assert.Single(Host.Find("Day_2").GetComponents<GridInfo>());
         }
 
         [Fact]
