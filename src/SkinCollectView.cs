@@ -239,8 +239,13 @@ public class SkinCollectView : ViewBase<ISkinCollectView>, ISkinCollectView
             gridGo.transform.Find("Count").GetComponent<Text>().text = "Max";
         }
         Transform spriteTran = gridGo.transform.Find("icon");
-        // The rarity model is added only once per grid. Reusing a grid for another skin updates
-        // the name, colour and count, but keeps the first model and its material.
+        // A reused grid drops the model of its last skin; Destroy only happens at end of frame, so
+        // DetachChildren is needed for the icon to read as empty right away.
+        if (spriteTran.childCount == 1)
+        {
+            Destroy(spriteTran.GetChild(0).gameObject);
+            spriteTran.DetachChildren();
+        }
         if (spriteTran.childCount == 0)
         {
             GameObject cube = CommonTool.GetSkinGradeModel(info.RarityType);
