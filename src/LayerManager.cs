@@ -119,10 +119,10 @@ public class LayerManager
                 viewList = m_NormalList;
                 break;
             case AllEnum.UILayerType.UI_GuideView:
-                viewList = m_OverViewList;
+                viewList = m_GuideViewList;
                 break;
             case AllEnum.UILayerType.UI_OverView:
-                viewList = m_GuideViewList;
+                viewList = m_OverViewList;
                 break;
             case AllEnum.UILayerType.UI_ToastView:
                 viewList = m_ToastViewList;

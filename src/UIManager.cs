@@ -170,9 +170,14 @@ public class UIManager : MMOSingleton<UIManager>
         foreach (GameObject view in viewDict.Values)
         {
             view.SetActive(false);
+            if (isClearCache)
+            {
+                m_LayerManager.CloseViewFromLayer(view);
+                Destroy(view);
+            }
         }
         // With false the instances are kept, and the next GetView reuses them instead of
-        // instantiating again.
+        // instantiating again. With true they leave their layer lists and are destroyed.
         if (isClearCache)
         {
             viewDict.Clear();

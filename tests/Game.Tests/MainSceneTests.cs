@@ -134,6 +134,12 @@ namespace Game.Tests
             BackOnTheMainSceneWithNoTabLocked();
             Run("toggle ShopTog on", "wait 0.5", "click ShopView(Clone)/ReturnBtn", "wait 0.5");
             BackOnTheMainSceneWithNoTabLocked();
+
+            // Closing all views with the cache cleared destroys them, so the main scene's next start holds one copy of each.
+            MMOSingleton<UIManager>.Instance.CloseAllView();
+            SceneManager.LoadScene("01.MainScene");
+            Run("wait 0.1");
+            Assert.Single(Host.Find("UIManager").transform.parent.Cast<Transform>(), t => t.name == "MainView(Clone)");
         }
 
         [Fact]
