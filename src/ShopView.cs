@@ -124,8 +124,8 @@ public class ShopView : ViewBase<IShopView>, IShopView
         PropNameText.color = CommonTool.GetColorByRarity(type);
         IntroduceText.text = Introduce;
 
-        // A new close listener is added on every open without removing old ones, so they pile up;
-        // each one only hides the panel.
+        // The close listener of the last open is replaced by this one; it only hides the panel.
+        DialogPanel.transform.GetComponent<Button>().onClick.RemoveAllListeners();
         DialogPanel.transform.GetComponent<Button>().onClick.AddListener(delegate () 
         {
             DialogPanel.SetActive(false);
@@ -190,6 +190,7 @@ public class ShopView : ViewBase<IShopView>, IShopView
         PropNameText.color = CommonTool.GetColorByRarity(info.RarityType);
         IntroduceText.text = info.Introduce ;
 
+        DialogPanel.transform.GetComponent<Button>().onClick.RemoveAllListeners();
         DialogPanel.transform.GetComponent<Button>().onClick.AddListener(delegate () {
             DialogPanel.SetActive(false);
         });
@@ -256,6 +257,7 @@ public class ShopView : ViewBase<IShopView>, IShopView
         PropNameText.color = CommonTool.GetColorByRarity(info.RarityType);
         IntroduceText.text = info.Introduce;
 
+        DialogPanel.transform.GetComponent<Button>().onClick.RemoveAllListeners();
         DialogPanel.transform.GetComponent<Button>().onClick.AddListener(delegate () {
             DialogPanel.SetActive(false);
         });
