@@ -236,7 +236,8 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
 
     /// <summary>
     /// Turning each toggle off after its listeners are gone keeps the clear from firing the preview
-    /// recycle in RecycleCurretGyro.
+    /// recycle in RecycleCurretGyro; each grid is hidden too, so grids left over from a longer
+    /// earlier list stay hidden.
     /// </summary>
     public void RemoveAllTogListener()
     {
@@ -244,6 +245,7 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
         {
             item.GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
             item.GetComponent<Toggle>().isOn = false;
+            item.SetActive(false);
         }
     }
 }
