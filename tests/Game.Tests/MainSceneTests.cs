@@ -47,6 +47,10 @@ namespace Game.Tests
             Assert.DoesNotContain("SignInView", screen);
             Assert.Contains("MainView", screen);
             Assert.False(effect.activeSelf);
+
+            // Opened again, each day keeps one GridInfo.
+            Run("click SignInBtn");
+            Assert.Single(Host.Find("Day_2").GetComponents<GridInfo>());
         }
 
         [Fact]
@@ -130,6 +134,12 @@ namespace Game.Tests
             BackOnTheMainSceneWithNoTabLocked();
             Run("toggle ShopTog on", "wait 0.5", "click ShopView(Clone)/ReturnBtn", "wait 0.5");
             BackOnTheMainSceneWithNoTabLocked();
+
+            // Closing all views with the cache cleared destroys them, so the main scene's next start holds one copy of each.
+            MMOSingleton<UIManager>.Instance.CloseAllView();
+            SceneManager.LoadScene("01.MainScene");
+            Run("wait 0.1");
+            Assert.Single(Host.Find("UIManager").transform.parent.Cast<Transform>(), t => t.name == "MainView(Clone)");
         }
 
         [Fact]
@@ -197,6 +207,10 @@ namespace Game.Tests
 
             Run("click TreasureBoxView(Clone)/Content/1", "wait 2");
             Assert.False(early.UnLock);
+            Assert.InRange(early.LockTime, 197, 199);
+
+            // Reopened, the time since the box was got counts once, not again on top of the count so far.
+            Run("click closeBtn", "click TreasureBoxView(Clone)/Content/1", "wait 2");
             Assert.InRange(early.LockTime, 197, 199);
         }
 
