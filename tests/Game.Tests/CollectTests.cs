@@ -154,6 +154,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "0", "1", "2" }, Grids());
             Run("toggle Content/1 on", "wait 0.2");
             Assert.Equal("橡木", Label("Content/1/Text"));
+            Assert.Equal(1, Host.Find("Content/1/icon").transform.childCount);
             Assert.StartsWith(Skin(5).ResName, Host.Find("Content/1/icon").transform.GetChild(0).GetComponent<Renderer>().material.name);
             AssertRadar(Skin(5).attribute);
             Run("toggle Content/2 on", "wait 0.2");
