@@ -66,7 +66,7 @@ public class AccountingView : ViewBase<IAccountingView>,IAccountingView
         gameTime = (float)battleInfo["gameTime"];
         // Whole minutes go to the minutes text and the rest to the seconds text; 75 s shows 01 and 15.
         timeFen.text = ((int)gameTime / 60).ToString("00");
-        timeMiao.text = (gameTime % 60).ToString("00");
+        timeMiao.text = ((int)gameTime % 60).ToString("00");
 
         UpdateWinnerIcon((string)battleInfo["loser"]);
         Debug.Log("battleInfobattleInfo" + (string)battleInfo["loser"]);
