@@ -21,13 +21,13 @@ public class UserGyroComInfo
     {
         if (baseAttribute == null)
         {
-            attribute.Attack = SkinBaseInfo.attribute.Attack + DesignBaseInfo.attribute.Attack;
-            attribute.Defence = SkinBaseInfo.attribute.Defence + DesignBaseInfo.attribute.Defence;
-            attribute.Speed = SkinBaseInfo.attribute.Speed + DesignBaseInfo.attribute.Speed;
-            attribute.Balance = SkinBaseInfo.attribute.Balance + DesignBaseInfo.attribute.Balance;
-            attribute.Refinement = SkinBaseInfo.attribute.Refinement + DesignBaseInfo.attribute.Refinement;
-            attribute.Quality = SkinBaseInfo.attribute.Quality + DesignBaseInfo.attribute.Quality;
-            baseAttribute = attribute;
+            baseAttribute = new GyroAttribute();
+            baseAttribute.Attack = SkinBaseInfo.attribute.Attack + DesignBaseInfo.attribute.Attack;
+            baseAttribute.Defence = SkinBaseInfo.attribute.Defence + DesignBaseInfo.attribute.Defence;
+            baseAttribute.Speed = SkinBaseInfo.attribute.Speed + DesignBaseInfo.attribute.Speed;
+            baseAttribute.Balance = SkinBaseInfo.attribute.Balance + DesignBaseInfo.attribute.Balance;
+            baseAttribute.Refinement = SkinBaseInfo.attribute.Refinement + DesignBaseInfo.attribute.Refinement;
+            baseAttribute.Quality = SkinBaseInfo.attribute.Quality + DesignBaseInfo.attribute.Quality;
         }
 
         return baseAttribute;

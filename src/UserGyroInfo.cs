@@ -54,10 +54,7 @@ public class UserGyroInfo
     {
         get
         {
-            if (baseAttribute == null)
-            {
-                baseAttribute = GetDiscountsAttribute(Complete, GetGyroBaseAttribute());
-            }
+            baseAttribute = GetDiscountsAttribute(Complete, GetGyroBaseAttribute());
             return baseAttribute;
         }
     }

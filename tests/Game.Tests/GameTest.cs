@@ -77,7 +77,7 @@ namespace Game.Tests
                 coms[i].DesignBaseInfo = design;
                 coms[i].comJson = design.ComJson;
                 coms[i].Score = 1;
-                coms[i].GetBaseAttribute();
+                coms[i].attribute = coms[i].GetBaseAttribute();
             }
             Singleton<UserDataRoot>().GetUserGyroData().GetInfos().InfosList.Add(gyro);
             return gyro;

@@ -242,6 +242,15 @@ namespace Game.Tests
 
             GyroAttribute truth = gyro.GetTruthAttribute;
             Assert.Equal((18f, 4f, 2f, 5f, 0f), (truth.Attack, truth.Speed, truth.Defence, truth.Balance, truth.Quality));
+
+            // Read again after the completion changes, and a part's base (skin + blueprint) leaves its attribute as it is.
+            gyro.Complete = 1;
+            Assert.Equal(37f, gyro.GetTruthAttribute.Attack);
+            UserGyroComInfo part = gyro.ComInfo_1;
+            part.SkinBaseInfo = new UserGyroSkinInfo(Singleton<StaticDataRoot>().GetGyroSkinData().GetInfoById(1));
+            part.DesignBaseInfo = new UserGyroDesignInfo(Singleton<StaticDataRoot>().GetGyroDesginData().GetInfoById(1));
+            Assert.Equal(part.SkinBaseInfo.attribute.Attack + part.DesignBaseInfo.attribute.Attack, part.GetBaseAttribute().Attack);
+            Assert.Equal(17f, part.attribute.Attack);
         }
 
         [Fact]
