@@ -114,9 +114,9 @@ public class UserGlueData
         {
             if (target.ID == userInfoList[i].ID)
             {
-                // With an unlimited Count of -1, adding 1 makes it 0, which is no longer
-                // unlimited.
-                userInfoList[i].Count += count;
+                // An unlimited Count of -1 stays unlimited.
+                if (userInfoList[i].Count != -1)
+                    userInfoList[i].Count += count;
                 return true;
             }
         }
@@ -140,10 +140,11 @@ public class UserGlueData
         {
             if (target.ID == userInfoList[i].ID)
             {
-                userInfoList[i].Count--;
+                if (userInfoList[i].Count != -1)
+                    userInfoList[i].Count--;
 
-                // The entry is removed only when Count reaches exactly 0, so an unlimited -1
-                // becomes -2 and stays in the list.
+                // The entry is removed only when Count reaches exactly 0; an unlimited -1 is not
+                // used up.
                 if (userInfoList[i].Count == 0)
                 {
                     userInfoList.RemoveAt(i);
@@ -166,7 +167,8 @@ public class UserGlueData
         {
             if (id == userInfoList[i].ID)
             {
-                userInfoList[i].Count--;
+                if (userInfoList[i].Count != -1)
+                    userInfoList[i].Count--;
 
                 if (userInfoList[i].Count == 0)
                 {

@@ -266,6 +266,13 @@ namespace Game.Tests
             Run("click DSlider_1/FixBtn", "toggle 3 on", "click FixButton");
             Assert.Equal(100, gyro.Durability);
             Assert.Equal(0, glue.GetInfoCount(3));
+
+            // An unlimited glue (Count -1) is not used up.
+            glue.AddToList(new UserGlueInfo(Singleton<StaticDataRoot>().GetGlueBaseData().GetInfoById(2)));
+            glue.GetInfoById(2).Count = -1;
+            Run("click DSlider_1/FixBtn", "toggle 2 on", "click FixButton");
+            Assert.False(Shown("UseGlueView"));
+            Assert.Equal(-1, glue.GetInfoCount(2));
         }
 
         [Fact]
