@@ -50,12 +50,12 @@ public class TempMessage
         if (!keyList.Contains(strKey))
         {
             Debug.LogError("TempMsgKey 不存在对应的Key值" + strKey);
-            return null;
+            return defaultValue;
         }
 
-        object obj = null;
+        object obj = defaultValue;
         // Reading does not remove the value, so it stays until overwritten. An unset key and an
-        // unknown key both return null.
+        // unknown key both return defaultValue.
         if (msgDict.ContainsKey(strKey))
         {
             obj = msgDict[strKey];
@@ -65,9 +65,9 @@ public class TempMessage
 
     public static T Get<T>(string strKey, T defaultValue = default(T))
     {
-        // A missing or null value yields default(T); for example, Get<int> on an unset key returns
-        // 0.
-        T t = default(T);
+        // A missing or null value yields defaultValue; for example, Get<int> on an unset key
+        // returns 0 when no defaultValue is passed.
+        T t = defaultValue;
         object res = null;
         try
         {
@@ -79,7 +79,7 @@ public class TempMessage
         }
         catch (InvalidCastException e)
         {
-            // A stored value of another type is logged and default(T) is returned instead of
+            // A stored value of another type is logged and defaultValue is returned instead of
             // throwing.
             Debug.LogErrorFormat("TempMessage Key值为{0} 对应类型为{1} 但是获取类型为{2}", strKey, res.GetType(), typeof(T));
             Debug.LogError(e.ToString());

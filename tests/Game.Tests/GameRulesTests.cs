@@ -34,6 +34,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TempMessageGivesTheFallbackForAnUnsetOrUnknownKey()
+        {
+            Assert.Equal(7, TempMessage.Get<int>(TempMsgKey.TEST, 7));
+            Assert.Equal("none", TempMessage.Get(TempMsgKey.TEST, (object)"none"));
+            Assert.Equal("none", TempMessage.Get("NO_SUCH_KEY", (object)"none"));
+            TempMessage.Set(TempMsgKey.TEST, 3);
+            Assert.Equal(3, TempMessage.Get<int>(TempMsgKey.TEST, 7));
+        }
+
+        [Fact]
         public void DataLoaderRoundTripsJsonAndBinaryFiles()
         {
             var profile = new Dictionary<float, float> { [0f] = 0.25f, [0.04f] = 0.5f };
