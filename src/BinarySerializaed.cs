@@ -15,7 +15,7 @@ public class BinarySerializaed
 
         try
         {
-            FileStream fileStream = new FileStream(path + extension, System.IO.FileMode.OpenOrCreate);
+            using FileStream fileStream = new FileStream(path + extension, System.IO.FileMode.Create);
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Serialize(fileStream, t);
             fileStream.Close();
@@ -66,7 +66,7 @@ public class BinarySerializaed
             {
                 try
                 {
-                    FileStream fileStream = new FileStream(path + extension, FileMode.Open);
+                    using FileStream fileStream = new FileStream(path + extension, FileMode.Open);
                     BinaryFormatter bf = new BinaryFormatter();
                     var info = bf.Deserialize(fileStream) as T;
                     fileStream.Close();
