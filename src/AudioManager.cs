@@ -91,7 +91,7 @@ public class AudioManager : MMOSingleton<AudioManager>
 
     public void PlayClipAudio(string filePath)
     {
-        if (mAudioSourcesDic.ContainsKey(filePath))
+        if (mAudioSourcesDic.ContainsKey(filePath) && mAudioSourcesDic[filePath] != null)
         {
             Debug.LogFormat("播放了 {0} 音频文件", filePath);
             // PlayClipAtPoint needs Camera.main, and the sound plays at the camera's position at
@@ -104,6 +104,7 @@ public class AudioManager : MMOSingleton<AudioManager>
         if (null == audioSource)
         {
             Debug.LogErrorFormat("音频读取失败 FILE_PATH[{0}]", filePath);
+            return;
         }
 
         mAudioSourcesDic[filePath] = audioSource;
