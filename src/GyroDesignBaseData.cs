@@ -67,6 +67,7 @@ public class GyroDesignBaseData
         {
             string filename_ = string.Concat(fileHead, baseInfo.ID);
             Singleton<DataLoader>.Instance.Save<GyroDesignBaseInfo>(baseInfo, "Data/StaticData/GyroDesignBaseData", filename_, AllEnum.SerializaedType.Json);
+            mInfosDict[baseInfo.ID] = baseInfo;
         }
     }
 }
