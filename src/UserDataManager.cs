@@ -19,6 +19,7 @@ public class UserDataManager : MMOSingleton<UserDataManager>
     UserGyroDesignAllInfos m_UserGyroDesignInfos;
     UserTreasureBoxInfos m_UserTreasureBoxInfos;
     UserShopAllInfos m_UserShopAllInfos;
+    UserGlueAllInfos m_UserGlueAllInfos;
 
     /// <summary>
     /// Loading runs in Awake, so other components can read user data in their Start.
@@ -75,6 +76,7 @@ public class UserDataManager : MMOSingleton<UserDataManager>
         m_UserGyroDesignInfos = Singleton<UserDataRoot>.Instance.GetUserGyroDesignData().GetInfos();
         m_UserTreasureBoxInfos = Singleton<UserDataRoot>.Instance.GetUserTreasureBoxData().GetInfos();
         m_UserShopAllInfos = Singleton<UserDataRoot>.Instance.GetUserShopData().GetInfos();
+        m_UserGlueAllInfos = Singleton<UserDataRoot>.Instance.GetUserGlueData().GetInfos();
 
         // The flag is cleared before the starter grant so it is stored as false at the next save.
         if (m_UserInfo.IsFirstLogin)

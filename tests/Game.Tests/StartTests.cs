@@ -35,6 +35,8 @@ namespace Game.Tests
             Assert.Equal(-1, skins[0].Count);
             Assert.Equal(new[] { 1, 2, 3 }, Singleton<UserDataRoot>().GetUserGyroDesignData().GetInfos().InfosList.ConvertAll(d => d.ID));
 
+            Singleton<UserDataRoot>().GetUserGlueData().AddToList(new UserGlueInfo(Singleton<StaticDataRoot>().GetGlueBaseData().GetInfoById(1)));
+
             Run("quit");
             Assert.True(File.Exists(AssetsPath.PersPath.USER_DATA_BYTES_PERS + "/UserInfo.bytes"));
 
@@ -47,6 +49,7 @@ namespace Game.Tests
             Assert.Equal("逮虾户 9527", again.NickName);
             Assert.Single(Singleton<UserDataRoot>().GetUserGyroSkinData().GetInfos().InfosList);
             Assert.Equal(3, Singleton<UserDataRoot>().GetUserGyroDesignData().GetInfos().InfosList.Count);
+            Assert.Equal(1, Singleton<UserDataRoot>().GetUserGlueData().GetInfoCount(1));
         }
     }
 }
