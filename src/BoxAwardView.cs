@@ -202,25 +202,25 @@ public class BoxAwardView : ViewClass
 
     public void ShowBoxModel(AllEnum.TreasureBoxType type)
     {
-        int num=0;
+        int boxIndex=0;
         switch (type)
         {
             case AllEnum.TreasureBoxType.Common:
-                num = 0;
+                boxIndex = 0;
                 break;
             case AllEnum.TreasureBoxType.Rare:
-                num = 1;
+                boxIndex = 1;
                 break;
                 case AllEnum.TreasureBoxType.Epic:
-                num = 2;
+                boxIndex = 2;
                 break;
             case AllEnum.TreasureBoxType.Legend:
-                num = 3;
+                boxIndex = 3;
                 break;
         }
-        boxPrefabs[num].SetActive(true);
-        PlayBoxRotate(boxPrefabs[num]);
-        currentBoxGo = boxPrefabs[num];
+        boxPrefabs[boxIndex].SetActive(true);
+        PlayBoxRotate(boxPrefabs[boxIndex]);
+        currentBoxGo = boxPrefabs[boxIndex];
     }
     private void PlayBoxRotate(GameObject boxGo)
     {
@@ -337,8 +337,8 @@ public class BoxAwardView : ViewClass
         gradeGo.transform.SetParent(propIcon.transform);
         gradeGo.transform.localPosition = new Vector3(0, 0, -10);
         gradeGo.transform.localScale = gradeGo.transform.localScale* 4;
-        Material mat1= CommonTool.GetSkinMat(skin.ResName);
-        gradeGo.GetComponent<Renderer>().material = mat1;
+        Material skinMat= CommonTool.GetSkinMat(skin.ResName);
+        gradeGo.GetComponent<Renderer>().material = skinMat;
       
         
         var gold = UnityEngine.Random.Range(currentBoxInfo.Golds[0], currentBoxInfo.Golds[1]);
