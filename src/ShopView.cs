@@ -78,18 +78,18 @@ public class ShopView : ViewBase<IShopView>, IShopView
     {
         RawImage icon = gridGo.transform.Find("IconBtn/icon").GetComponent<RawImage>();
         icon.enabled = true;
-        Text rarityT = gridGo.transform.Find("name").GetComponent<Text>();
-        Button rarityB = gridGo.transform.Find("buyBtn").GetComponent<Button>();
+        Text nameText = gridGo.transform.Find("name").GetComponent<Text>();
+        Button buyBtn = gridGo.transform.Find("buyBtn").GetComponent<Button>();
         Image currencyIcon = gridGo.transform.Find("buyBtn/coin").GetComponent<Image>();
         Text priceText = gridGo.transform.Find("buyBtn/Text").GetComponent<Text>();
-        Button infoB = gridGo.transform.Find("IconBtn").GetComponent<Button>();
+        Button infoBtn = gridGo.transform.Find("IconBtn").GetComponent<Button>();
 
         gridGo.transform.Find("IconBtn/image").GetComponent<Image>().enabled = false;
         
         //设置物品图片及品级
         icon.texture = CommonTool.GetDesginIcon(info.ID);
-        rarityT.text = info.Name;
-        rarityT.color = CommonTool.GetColorByRarity(info.RarityType);
+        nameText.text = info.Name;
+        nameText.color = CommonTool.GetColorByRarity(info.RarityType);
 
         //设置购买货币类型
         currencyIcon.sprite = Singleton<ResManager>.Instance.GetRes<Sprite>("Sprite/Common", "Gold");
@@ -98,12 +98,12 @@ public class ShopView : ViewBase<IShopView>, IShopView
         priceText.text = "X" + info.GoldPrice.ToString();
 
         //购买按钮添加监听
-        rarityB.onClick.RemoveAllListeners();
-        rarityB.onClick.AddListener(buyAction);
+        buyBtn.onClick.RemoveAllListeners();
+        buyBtn.onClick.AddListener(buyAction);
 
         //点击展示按钮添加监听
-        infoB.onClick.RemoveAllListeners();
-        infoB.onClick.AddListener(showInfoAction);
+        infoBtn.onClick.RemoveAllListeners();
+        infoBtn.onClick.AddListener(showInfoAction);
     }
 
     public void ShowDesignItemInfo(Texture icon,string propName, string Introduce, AllEnum.RarityType type)
@@ -137,11 +137,11 @@ public class ShopView : ViewBase<IShopView>, IShopView
         //初始化UI
         RawImage icon = gridGo.transform.Find("IconBtn/icon").GetComponent<RawImage>();
         icon.enabled = false;
-        Text rarityT = gridGo.transform.Find("name").GetComponent<Text>();
-        Button rarityB = gridGo.transform.Find("buyBtn").GetComponent<Button>();
+        Text nameText = gridGo.transform.Find("name").GetComponent<Text>();
+        Button buyBtn = gridGo.transform.Find("buyBtn").GetComponent<Button>();
         Image currencyIcon = gridGo.transform.Find("buyBtn/coin").GetComponent<Image>();
         Text priceText = gridGo.transform.Find("buyBtn/Text").GetComponent<Text>();
-        Button infoB = gridGo.transform.Find("IconBtn").GetComponent<Button>();
+        Button infoBtn = gridGo.transform.Find("IconBtn").GetComponent<Button>();
 
         gridGo.transform.Find("IconBtn/image").GetComponent<Image>().enabled = false;
 
@@ -160,8 +160,8 @@ public class ShopView : ViewBase<IShopView>, IShopView
 
         //设置物品名称及品级颜色
 
-        rarityT.text = info.Name;
-        rarityT.color = CommonTool.GetColorByRarity(info.RarityType);
+        nameText.text = info.Name;
+        nameText.color = CommonTool.GetColorByRarity(info.RarityType);
 
         //设置物品购买货币类型图片
         currencyIcon.sprite = Singleton<ResManager>.Instance.GetRes<Sprite>("Sprite/Common", "Gold");
@@ -170,12 +170,12 @@ public class ShopView : ViewBase<IShopView>, IShopView
         priceText.text = "X" + info.GoldPrice.ToString();
 
         //购买按钮添加监听
-        rarityB.onClick.RemoveAllListeners();
-        rarityB.onClick.AddListener(buyAction);
+        buyBtn.onClick.RemoveAllListeners();
+        buyBtn.onClick.AddListener(buyAction);
 
         //点击展示按钮添加监听
-        infoB.onClick.RemoveAllListeners();
-        infoB.onClick.AddListener(showInfoAction);
+        infoBtn.onClick.RemoveAllListeners();
+        infoBtn.onClick.AddListener(showInfoAction);
     }
 
     public void ShowSkinItemInfo(GameObject gridGo, GyroSkinBaseInfo info)
@@ -212,19 +212,19 @@ public class ShopView : ViewBase<IShopView>, IShopView
     {
         RawImage icon = gridGo.transform.Find("IconBtn/icon").GetComponent<RawImage>();
         icon.enabled = false;
-        Text rarityT = gridGo.transform.Find("name").GetComponent<Text>();
-        Button rarityB = gridGo.transform.Find("buyBtn").GetComponent<Button>();
+        Text nameText = gridGo.transform.Find("name").GetComponent<Text>();
+        Button buyBtn = gridGo.transform.Find("buyBtn").GetComponent<Button>();
         Image currencyIcon = gridGo.transform.Find("buyBtn/coin").GetComponent<Image>();
         Text priceText = gridGo.transform.Find("buyBtn/Text").GetComponent<Text>();
-        Button infoB = gridGo.transform.Find("IconBtn").GetComponent<Button>();
+        Button infoBtn = gridGo.transform.Find("IconBtn").GetComponent<Button>();
 
         Image iconImage = gridGo.transform.Find("IconBtn/image").GetComponent<Image>();
         iconImage.enabled = true;
 
         //设置物品图片及品级
         iconImage.sprite = CommonTool.GetGlueIcon(info.ID);
-        rarityT.text = info.Name;
-        rarityT.color = CommonTool.GetColorByRarity(info.RarityType);
+        nameText.text = info.Name;
+        nameText.color = CommonTool.GetColorByRarity(info.RarityType);
 
         //设置购买货币类型
         currencyIcon.sprite = Singleton<ResManager>.Instance.GetRes<Sprite>("Sprite/Common", "Gold");
@@ -233,12 +233,12 @@ public class ShopView : ViewBase<IShopView>, IShopView
         priceText.text = "X" + info.GoldPrice.ToString();
 
         //购买按钮添加监听
-        rarityB.onClick.RemoveAllListeners();
-        rarityB.onClick.AddListener(buyAction);
+        buyBtn.onClick.RemoveAllListeners();
+        buyBtn.onClick.AddListener(buyAction);
 
         //点击展示按钮添加监听
-        infoB.onClick.RemoveAllListeners();
-        infoB.onClick.AddListener(showInfoAction);
+        infoBtn.onClick.RemoveAllListeners();
+        infoBtn.onClick.AddListener(showInfoAction);
     }
 
     public void ShowGlueItemInfo(GameObject gridGo, GlueBaseInfo info)
