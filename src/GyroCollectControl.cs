@@ -96,7 +96,7 @@ public class GyroCollectControl : ViewBaseControl<IGyroCollectView>
 
     public GameObject GetGrid(UserGyroInfo info)
     {
-        var gridGo = (GameObject)null;
+        GameObject gridGo = null;
         if (gridDict.ContainsKey(info.ID))
         {
             gridGo = gridDict[info.ID];

@@ -74,7 +74,7 @@ public class SkinCollectControl : ViewBaseControl<ISkinCollectView>
 
     public GameObject GetGrid(int gridId, int skinid)
     {
-        var gridGo = (GameObject)null;
+        GameObject gridGo = null;
         if (gridDict.ContainsKey(gridId))
         {
             gridGo = gridDict[gridId];
