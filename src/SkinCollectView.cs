@@ -220,11 +220,11 @@ public class SkinCollectView : ViewBase<ISkinCollectView>, ISkinCollectView
     {
         // The interpolated constant makes the path Prefabs/Gyro/Com/gyro_com1.
         string showResName = $"Prefabs/Gyro/Com/gyro_com{1}";
-        GameObject ShowGyroCom = Object.Instantiate(Singleton<ResManager>.Instance.GetPrefab(showResName));
-        ShowGyroCom.transform.SetParent(parent);
-        ShowGyroCom.transform.localPosition = new Vector3(0, -1.25f, -5.5f);
-        ShowGyroCom.GetComponent<GenerateGyro>().IsInBattle = true;
-        return ShowGyroCom;
+        GameObject gyroCom = Object.Instantiate(Singleton<ResManager>.Instance.GetPrefab(showResName));
+        gyroCom.transform.SetParent(parent);
+        gyroCom.transform.localPosition = new Vector3(0, -1.25f, -5.5f);
+        gyroCom.GetComponent<GenerateGyro>().IsInBattle = true;
+        return gyroCom;
     }
 
     //设置GridInfo
@@ -248,13 +248,13 @@ public class SkinCollectView : ViewBase<ISkinCollectView>, ISkinCollectView
         }
         if (spriteTran.childCount == 0)
         {
-            GameObject cube = CommonTool.GetSkinGradeModel(info.RarityType);
-            KUnityTools.ChangeGameObjectLayer(cube, 5);  //设置UI层
-            cube.transform.SetParent(spriteTran);
-            cube.transform.localPosition = new Vector3(0, 0, -10);
+            GameObject gradeModel = CommonTool.GetSkinGradeModel(info.RarityType);
+            KUnityTools.ChangeGameObjectLayer(gradeModel, 5);  //设置UI层
+            gradeModel.transform.SetParent(spriteTran);
+            gradeModel.transform.localPosition = new Vector3(0, 0, -10);
             // The scale is four times the model's own scale, not an absolute size.
-            cube.transform.localScale = cube.transform.localScale * 4;
-            cube.GetComponent<Renderer>().material = CommonTool.GetSkinMat(info.ResName);
+            gradeModel.transform.localScale = gradeModel.transform.localScale * 4;
+            gradeModel.GetComponent<Renderer>().material = CommonTool.GetSkinMat(info.ResName);
         }
     }
 
