@@ -149,12 +149,11 @@ public class SignInView : ViewClass
     }
     private GiftInfo GetGoldInfo(int count)
     {
-        var giftInfo = new GiftInfo
+        return new GiftInfo
         {
             Gold = count,
             type = AllEnum.GiftType.Gold
         };
-        return giftInfo;
     }
     private GiftInfo GetSkinInfo(int skinId = 0)
     {
@@ -184,14 +183,14 @@ public class SignInView : ViewClass
 
         for (int i = 47; i >= 1; i--)
         {
-            GyroDesignBaseInfo desginInfo = Singleton<StaticDataRoot>.Instance.GetGyroDesginData().GetInfoById(i);
-            if (desginInfo.RarityType == AllEnum.RarityType.Grade_S)
+            GyroDesignBaseInfo designInfo = Singleton<StaticDataRoot>.Instance.GetGyroDesginData().GetInfoById(i);
+            if (designInfo.RarityType == AllEnum.RarityType.Grade_S)
             {
                 // GiftListHaveDesign keeps days 3 and 7 from offering the same blueprint, because
                 // day 3's entry is already in giftInfos when day 7 is built.
                 if (!Singleton<UserDataRoot>.Instance.GetUserGyroDesignData().haveDesign(i) && !GiftListHaveDesign(i))
                 {
-                    giftInfo.designInfo = desginInfo;
+                    giftInfo.designInfo = designInfo;
                     break;
                 }
             }
@@ -348,14 +347,14 @@ public class SignInView : ViewClass
         // is rebuilt before OnDisable runs.
         if (model.childCount == 0)
         {
-            GameObject m = CommonTool.GetSkinGradeModel(giftInfo.skinInfo.RarityType);
-            KUnityTools.ChangeGameObjectLayer(m, 5);
-            m.transform.SetParent(model);
-            m.transform.localPosition = new Vector3(0, 0, -10);
+            GameObject gradeModel = CommonTool.GetSkinGradeModel(giftInfo.skinInfo.RarityType);
+            KUnityTools.ChangeGameObjectLayer(gradeModel, 5);
+            gradeModel.transform.SetParent(model);
+            gradeModel.transform.localPosition = new Vector3(0, 0, -10);
             // The parent is scaled four times each time a model is added; OnDisable resets it to
             // one.
             model.localScale = model.localScale * 4;
-            m.GetComponent<Renderer>().material = CommonTool.GetSkinMat(giftInfo.skinInfo.ResName);
+            gradeModel.GetComponent<Renderer>().material = CommonTool.GetSkinMat(giftInfo.skinInfo.ResName);
         }
         item.GetComponent<Button>().onClick.AddListener(
             () =>
@@ -472,14 +471,14 @@ public class SignInView : ViewClass
         icon.enabled = false;
 
         Transform model = icon.transform;
-        GameObject m = CommonTool.GetSkinGradeModel(skin.RarityType);
-        KUnityTools.ChangeGameObjectLayer(m, 5);
-        m.transform.SetParent(model);
-        m.transform.localPosition = new Vector3(0, 0, -10);
+        GameObject gradeModel = CommonTool.GetSkinGradeModel(skin.RarityType);
+        KUnityTools.ChangeGameObjectLayer(gradeModel, 5);
+        gradeModel.transform.SetParent(model);
+        gradeModel.transform.localPosition = new Vector3(0, 0, -10);
         // The award icon scale, reset to one above, is multiplied by four for the model; the
         // model itself is removed in OnDisable.
         model.localScale = model.localScale * 4;
-        m.GetComponent<Renderer>().material = CommonTool.GetSkinMat(skin.ResName);
+        gradeModel.GetComponent<Renderer>().material = CommonTool.GetSkinMat(skin.ResName);
 
         textName.text = skin.Name;
         textName.color = CommonTool.GetColorByRarity(skin.RarityType);
@@ -616,12 +615,12 @@ public class SignInView : ViewClass
         var t = PropRawImage.transform;
         t.localScale = new Vector3(1, 1, 1);
         PropRawImage.GetComponent<RawImage>().enabled = false;
-        GameObject m = CommonTool.GetSkinGradeModel(skinInfo.RarityType);
-        KUnityTools.ChangeGameObjectLayer(m, 5);
-        m.transform.SetParent(t);
-        m.transform.localPosition = new Vector3(0, 0, -10);
-        m.transform.localScale = m.transform.localScale * 4;
-        m.GetComponent<Renderer>().material = CommonTool.GetSkinMat(skinInfo.ResName);
+        GameObject gradeModel = CommonTool.GetSkinGradeModel(skinInfo.RarityType);
+        KUnityTools.ChangeGameObjectLayer(gradeModel, 5);
+        gradeModel.transform.SetParent(t);
+        gradeModel.transform.localPosition = new Vector3(0, 0, -10);
+        gradeModel.transform.localScale = gradeModel.transform.localScale * 4;
+        gradeModel.GetComponent<Renderer>().material = CommonTool.GetSkinMat(skinInfo.ResName);
     }
     /// <summary>
     /// upside sets the y scale of the preview: -1 by default for blueprint textures, 1 for upright
