@@ -299,7 +299,7 @@ public class ModifierTest :MMOSingleton<ModifierTest>
 
 		// Each stat is the sum of the skin and design values; for example, Attack 5 from the skin
 		// plus 10 from the design gives 15.
-		GyroAttribute att = new GyroAttribute
+		return new GyroAttribute
 		{
 			Attack = skin.Attack + design.Attack,
 			Defence = skin.Defence + design.Defence,
@@ -308,8 +308,6 @@ public class ModifierTest :MMOSingleton<ModifierTest>
 			Refinement = skin.Refinement + design.Refinement,
 			Quality = skin.Quality + design.Quality
 		};
-
-		return att;
 	}
 	void Test()
 	{
