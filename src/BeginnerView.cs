@@ -44,37 +44,37 @@ public class BeginnerView : ViewClass
 
     public void ShowMessage(AllEnum.BeginnerMessage msg)
     {
-        Texture[] temp = null;
+        Texture[] group = null;
 
         switch (msg)
         {
             case AllEnum.BeginnerMessage.MianSceneTip:
-                temp = mainTip;
+                group = mainTip;
                 break;
 
             case AllEnum.BeginnerMessage.GenerateSceneTip:
-                temp = generateTip;
+                group = generateTip;
                 break;
 
             case AllEnum.BeginnerMessage.BattleSceneTip:
-                temp = battleTip;
+                group = battleTip;
                 break;
         }
 
-        currentGroup = temp;
+        currentGroup = group;
         currentIndex = 0;
-        ShowGroupTip(temp);
+        ShowGroupTip(group);
     }
 
-    public void ShowGroupTip(Texture[] temp)
+    public void ShowGroupTip(Texture[] group)
     {
         // The group must hold at least one texture; an empty or unset group fails here.
-        ShowImage(temp[0]);
+        ShowImage(group[0]);
 
         currentIndex = 0;
         // A single-image group shows no paging buttons; otherwise only Next shows on the first
         // page.
-        if (temp.Length == 1)
+        if (group.Length == 1)
         {
             nextBtn.gameObject.SetActive(false);
             lastBtn.gameObject.SetActive(false);
