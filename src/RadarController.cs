@@ -67,19 +67,19 @@ public class RadarController : MonoBehaviour
 
         // The weights are written in place. Their order around the polygon is attack, refinement,
         // speed, balance, quality, defence, so the list needs at least six entries.
-        List<float> info = radarImage.edgeWeights.Weights;
+        List<float> weights = radarImage.edgeWeights.Weights;
         //攻击
-        info[0] = attack / AttributeMaxValue;
+        weights[0] = attack / AttributeMaxValue;
         //防御
-        info[5] = defence / AttributeMaxValue;
+        weights[5] = defence / AttributeMaxValue;
         //重量
-        info[4] = quality / AttributeMaxValue;
+        weights[4] = quality / AttributeMaxValue;
         //平衡
-        info[3] = balance / AttributeMaxValue;
+        weights[3] = balance / AttributeMaxValue;
         //速度
-        info[2] = speed / AttributeMaxValue;
+        weights[2] = speed / AttributeMaxValue;
         //精密
-        info[1] = refinement / AttributeMaxValue;
+        weights[1] = refinement / AttributeMaxValue;
         //刷新
         radarImage.enabled = false;
         // Toggling enabled marks the graphic dirty so it rebuilds with the new weights.
