@@ -63,9 +63,9 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene"); //滚回主界面（切换场景）
     }
     /// <summary>
-    /// gridId is the list index used as the pool key; skinid is the design ID written into GridInfo.
+    /// gridId is the list index used as the pool key; designId is the design ID written into GridInfo.
     /// </summary>
-    public GameObject GetGrid(int gridId, int skinid)
+    public GameObject GetGrid(int gridId, int designId)
     {
         GameObject grid = null;
         if (gridDict.ContainsKey(gridId))
@@ -76,7 +76,7 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
             grid.SetActive(true);
             if (grid != null)
             {
-                grid.GetComponent<GridInfo>().GridID = skinid;
+                grid.GetComponent<GridInfo>().GridID = designId;
                 Debug.LogFormat("从缓存中读取Grid:{0}", gridId);
                 return grid;
             }
@@ -90,7 +90,7 @@ public class DesignCollectControl : ViewBaseControl<IDesignCollectView>
         gridDict[gridId] = grid;
         grid.SetActive(true);
         grid.name = gridId.ToString();
-        grid.GetComponent<GridInfo>().GridID = skinid;
+        grid.GetComponent<GridInfo>().GridID = designId;
         grid.transform.localScale = Vector3.one;
         Debug.LogFormat("实例化一个 Grid:{0}", gridId);
 

@@ -62,9 +62,9 @@ public class GlueCollectView : ViewClass
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene"); //滚回主界面（切换场景）
     }
     /// <summary>
-    /// gridId is the list index used as the pool key; skinid is the glue ID written into GridInfo.
+    /// gridId is the list index used as the pool key; glueId is the glue ID written into GridInfo.
     /// </summary>
-    public GameObject GetGrid(int gridId,int skinid)
+    public GameObject GetGrid(int gridId,int glueId)
     {
         GameObject grid = null;
         if (gridDict.ContainsKey(gridId))
@@ -75,7 +75,7 @@ public class GlueCollectView : ViewClass
             grid.SetActive(true);
             if (grid != null)
             {
-                grid.GetComponent<GridInfo>().GridID = skinid;
+                grid.GetComponent<GridInfo>().GridID = glueId;
                 Debug.LogFormat("从缓存中读取Grid:{0}",gridId);
                 return grid;
             }
@@ -89,7 +89,7 @@ public class GlueCollectView : ViewClass
         gridDict[gridId] = grid;
         grid.SetActive(true);
         grid.name = gridId.ToString();
-        grid.GetComponent<GridInfo>().GridID = skinid;
+        grid.GetComponent<GridInfo>().GridID = glueId;
         grid.transform.localScale = Vector3.one;
         Debug.LogFormat("实例化一个 Grid:{0}", gridId);
         
