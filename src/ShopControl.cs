@@ -260,9 +260,9 @@ public class ShopControl : ViewBaseControl<IShopView>
                 int id = gridGo.GetComponent<GridInfo>().GridID;
                 UserShopInfo _shopInfo = gridGo.GetComponent<GridInfo>().mShopInfo;
                 GyroDesignBaseInfo designInfo = _shopInfo.designInfo;
-                // CanBuyProp deducts the gold itself when it returns true, so no separate
+                // TrySpendGold deducts the gold itself when it returns true, so no separate
                 // subtraction follows.
-                if (CanBuyProp(designInfo.GoldPrice))
+                if (TrySpendGold(designInfo.GoldPrice))
                 {
                     UserGyroDesignInfo ugDesignInfo = new UserGyroDesignInfo(designInfo);
 
@@ -305,7 +305,7 @@ public class ShopControl : ViewBaseControl<IShopView>
                 // This reads the captured shopInfo rather than _shopInfo from the grid; both point
                 // to the same entry unless the grid is reused for another item.
                 GyroSkinBaseInfo skinInfo = shopInfo.skinInfo;
-                if (CanBuyProp(skinInfo.GoldPrice))
+                if (TrySpendGold(skinInfo.GoldPrice))
                 {
                     UserGyroSkinInfo ugSkinInfo = new UserGyroSkinInfo(skinInfo);
                     Singleton<UserDataRoot>.Instance.GetUserGyroSkinData().AddToList(ugSkinInfo, 1);
@@ -339,7 +339,7 @@ public class ShopControl : ViewBaseControl<IShopView>
                 int id = gridGo.GetComponent<GridInfo>().GridID;
                 UserShopInfo _shopInfo = gridGo.GetComponent<GridInfo>().mShopInfo;
                 GlueBaseInfo glueInfo = shopInfo.glueInfo;
-                if (CanBuyProp(glueInfo.GoldPrice))
+                if (TrySpendGold(glueInfo.GoldPrice))
                 {
                     UserGlueInfo ugGlueInfo = new UserGlueInfo(glueInfo);
                     Singleton<UserDataRoot>.Instance.GetUserGlueData().AddToList(ugGlueInfo, 1);
@@ -382,7 +382,7 @@ public class ShopControl : ViewBaseControl<IShopView>
         MMOSingleton<KSceneManager>.Instance.LoadScene("01.MainScene");
     }
     //获取金币是否足够
-    private bool CanBuyProp(int propPrice)
+    private bool TrySpendGold(int propPrice)
     {
 
         // Checks and spends in one step: a true result means the price was already subtracted from
