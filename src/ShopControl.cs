@@ -52,9 +52,9 @@ public class ShopControl : ViewBaseControl<IShopView>
         shopInfos = Singleton<UserDataRoot>.Instance.GetUserShopData().GetInfos().InfosList;
 
         //判断是否需要生成新的商店物品
-        if (!ShopOpenedToday())
+        if (!ShopRefreshedToday())
         {
-            // ShopOpenedToday returns true when the last refresh was the same day, so a false result
+            // ShopRefreshedToday returns true when the last refresh was the same day, so a false result
             // means a new day or no record, and the stock is redrawn.
             GetNewShopList();
         }
@@ -434,7 +434,7 @@ public class ShopControl : ViewBaseControl<IShopView>
     }
 
     //判断是否需要更新商店
-    private bool ShopOpenedToday()
+    private bool ShopRefreshedToday()
     {
         string lastDateTime = Singleton<UserDataRoot>.Instance.GetUserShopData().GetInfos().LastUpdateShopDateTime;
 
