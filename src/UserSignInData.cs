@@ -3,20 +3,20 @@ using UnityEngine;
 public class UserSignInData
 {
     string fileName = "UserSignInInfo";
-    UserSignInInfo mUserInfo = null;
+    UserSignInInfo mUserSignInInfo = null;
     public UserSignInInfo GetInfo()
     {
-        if (mUserInfo == null)
+        if (mUserSignInInfo == null)
         {
-            mUserInfo = ReadInfos();
+            mUserSignInInfo = ReadInfos();
         }
-        if (mUserInfo == null)
+        if (mUserSignInInfo == null)
         {
             Debug.LogWarningFormat("提示 ! 文件路径 :{0}下不存在 :{1}  , 游戏结束时 自动创建{1}.bytes文件", AssetsPath.PersPath.USER_DATA_BYTES_PERS, fileName);
-            mUserInfo = new UserSignInInfo();
+            mUserSignInInfo = new UserSignInInfo();
         }
 
-        return mUserInfo;
+        return mUserSignInInfo;
     }
 
     public UserSignInInfo ReadInfos()
@@ -26,14 +26,14 @@ public class UserSignInData
 
     public void SaveInfos()
     {
-        if (mUserInfo != null)
+        if (mUserSignInInfo != null)
         {
-            DataLoader.Instance.Save<UserSignInInfo>(mUserInfo, AssetsPath.PersPath.USER_DATA_BYTES_PERS, fileName, AllEnum.SerializaedType.Binary);
+            DataLoader.Instance.Save<UserSignInInfo>(mUserSignInInfo, AssetsPath.PersPath.USER_DATA_BYTES_PERS, fileName, AllEnum.SerializaedType.Binary);
         }
     }
 
     public void UpdateInfos(UserSignInInfo info)
     {
-        mUserInfo = info;
+        mUserSignInInfo = info;
     }
 }
