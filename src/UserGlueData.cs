@@ -86,7 +86,7 @@ public class UserGlueData
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    public bool haveDesign(int id)
+    public bool haveGlue(int id)
     {
         if (mUserGlueAllInfos == null)
         {
