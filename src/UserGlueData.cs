@@ -189,20 +189,20 @@ public class UserGlueData
     }
 
     //排序
-    private void SortList(List<UserGlueInfo> arrNum)
+    private void SortList(List<UserGlueInfo> list)
     {
         //获取数组长度，遍历数组
-        for (int i = 0; i < arrNum.Count - 1; i++)
+        for (int i = 0; i < list.Count - 1; i++)
         {
             //比较相邻的元素，如果后面的比前面的小
-            for (int j = 0; j < arrNum.Count - 1 - i; j++)
+            for (int j = 0; j < list.Count - 1 - i; j++)
             {
-                if (arrNum[j].ID > arrNum[(j + 1)].ID)
+                if (list[j].ID > list[j + 1].ID)
                 {
                     //交换两者
-                    UserGlueInfo temp = arrNum[j];
-                    arrNum[j] = arrNum[j + 1];
-                    arrNum[j + 1] = temp;
+                    UserGlueInfo temp = list[j];
+                    list[j] = list[j + 1];
+                    list[j + 1] = temp;
                 }
             }
         }

@@ -98,17 +98,17 @@ public class UserGyroDesignData
     {
         mUserGyroDesignAllInfos = infos;
     }
-    private void SortList(List<UserGyroDesignInfo> arrNum)
+    private void SortList(List<UserGyroDesignInfo> list)
     {
-        for (int i = 0; i < arrNum.Count - 1; i++)
+        for (int i = 0; i < list.Count - 1; i++)
         {
-            for (int j = 0; j < arrNum.Count - 1 - i; j++)
+            for (int j = 0; j < list.Count - 1 - i; j++)
             {
-                if (arrNum[j].ID > arrNum[j + 1].ID)
+                if (list[j].ID > list[j + 1].ID)
                 {
-                    UserGyroDesignInfo temp = arrNum[j];
-                    arrNum[j] = arrNum[j + 1];
-                    arrNum[j + 1] = temp;
+                    UserGyroDesignInfo temp = list[j];
+                    list[j] = list[j + 1];
+                    list[j + 1] = temp;
                 }
             }
         }

@@ -107,17 +107,17 @@ public class UserGyroSkinData
         mUserGyroSkinAllInfos = infos;
     }
 
-    private void SortList(List<UserGyroSkinInfo> arrNum)
+    private void SortList(List<UserGyroSkinInfo> list)
     {
-        for (int i = 0; i < arrNum.Count - 1; i++)
+        for (int i = 0; i < list.Count - 1; i++)
         {
-            for (int j = 0; j < arrNum.Count - 1 - i; j++)
+            for (int j = 0; j < list.Count - 1 - i; j++)
             {
-                if (arrNum[j].ID > arrNum[j + 1].ID)
+                if (list[j].ID > list[j + 1].ID)
                 {
-                    UserGyroSkinInfo temp = arrNum[j];
-                    arrNum[j] = arrNum[j + 1];
-                    arrNum[j + 1] = temp;
+                    UserGyroSkinInfo temp = list[j];
+                    list[j] = list[j + 1];
+                    list[j + 1] = temp;
                 }
             }
         }
