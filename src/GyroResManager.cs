@@ -25,16 +25,16 @@ public class GyroResManager : MMOSingleton<GyroResManager> {
         string path = "";
         switch (type) {
             case AllEnum.RarityType.Grade_C:
-                path = "lv1";
+                path = AssetsName.PrefabName.skinModel_1;
                 break;
             case AllEnum.RarityType.Grade_B:
-                path = "lv2";
+                path = AssetsName.PrefabName.skinModel_2;
                 break;
             case AllEnum.RarityType.Grade_A:
-                path = "lv3";
+                path = AssetsName.PrefabName.skinModel_3;
                 break;
             case AllEnum.RarityType.Grade_S:
-                path = "lv4";
+                path = AssetsName.PrefabName.skinModel_4;
                 break;
             default:
                 break;
