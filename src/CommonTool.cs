@@ -94,9 +94,7 @@ public class CommonTool
     /// <returns></returns>
     public static GameObject GetSkinGradeModel(RarityType type)
     {
-        GameObject selfGo = MMOSingleton<GyroResManager>.Instance.GetSkinGradeModel(type);
-        
-        return selfGo;
+        return MMOSingleton<GyroResManager>.Instance.GetSkinGradeModel(type);
     }
 
     /// <summary>
@@ -106,8 +104,7 @@ public class CommonTool
     /// <returns></returns>
     public static Material GetSkinMat(string skinName)
     {
-        Material mat = Singleton<ResManager>.Instance.GetRes<Material>("Materials/SkinMat", skinName);
-        return mat;
+        return Singleton<ResManager>.Instance.GetRes<Material>("Materials/SkinMat", skinName);
     }
 
     /// <summary>
