@@ -7,20 +7,20 @@ using Utility;
 /// </summary>
 public class AudioManager : MMOSingleton<AudioManager>
 {
-    private Dictionary<string, AudioClip> mAudioSourcesDic;
+    private Dictionary<string, AudioClip> mAudioClipDic;
 
     private AudioSource m_BgAudioSource;
     private AudioSource m_NormalAudioSource;
 
     void Awake()
     {
-        mAudioSourcesDic = new Dictionary<string, AudioClip>();
+        mAudioClipDic = new Dictionary<string, AudioClip>();
 
         // Any AudioSources already on the object are removed, so the two added below are the only
         // ones.
-        foreach (var obj in GetComponents<AudioSource>())
+        foreach (var source in GetComponents<AudioSource>())
         {
-            Destroy(obj);
+            Destroy(source);
         }
 
         m_BgAudioSource = gameObject.AddComponent<AudioSource>();
@@ -33,10 +33,10 @@ public class AudioManager : MMOSingleton<AudioManager>
 
     void OnDestroy()
     {
-        if (mAudioSourcesDic != null)
+        if (mAudioClipDic != null)
         {
-            mAudioSourcesDic.Clear();
-            mAudioSourcesDic = null;
+            mAudioClipDic.Clear();
+            mAudioClipDic = null;
         }
 
         if (m_BgAudioSource != null)
@@ -59,24 +59,24 @@ public class AudioManager : MMOSingleton<AudioManager>
         // BGM cache keys carry the "Audio/BGM/" prefix, so they differ from a bare name passed to
         // the other methods.
         string filePath = "Audio/BGM/" + audioName;
-        if (mAudioSourcesDic.ContainsKey(filePath))
+        if (mAudioClipDic.ContainsKey(filePath))
         {
             Debug.LogFormat("播放了 {0} 音频文件", filePath);
-            m_BgAudioSource.clip = mAudioSourcesDic[filePath];
+            m_BgAudioSource.clip = mAudioClipDic[filePath];
             m_BgAudioSource.Play();
             return;
         }
 
-        AudioClip audioSource = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
-        if (null == audioSource)
+        AudioClip audioClip = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
+        if (null == audioClip)
         {
             Debug.LogErrorFormat("音频读取失败 FILE_PATH[{0}]", filePath);
         }
 
         // A failed load is cached as null too. Later calls for the same path hit the cache and do
         // not try to load again.
-        mAudioSourcesDic[filePath] = audioSource;
-        m_BgAudioSource.clip = audioSource;
+        mAudioClipDic[filePath] = audioClip;
+        m_BgAudioSource.clip = audioClip;
         m_BgAudioSource.Play();
         Debug.LogFormat("播放了 {0} 音频文件", filePath);
     }
@@ -91,24 +91,24 @@ public class AudioManager : MMOSingleton<AudioManager>
 
     public void PlayClipAudio(string filePath)
     {
-        if (mAudioSourcesDic.ContainsKey(filePath) && mAudioSourcesDic[filePath] != null)
+        if (mAudioClipDic.ContainsKey(filePath) && mAudioClipDic[filePath] != null)
         {
             Debug.LogFormat("播放了 {0} 音频文件", filePath);
             // PlayClipAtPoint needs Camera.main, and the sound plays at the camera's position at
             // call time.
-            AudioSource.PlayClipAtPoint(mAudioSourcesDic[filePath], Camera.main.transform.position);
+            AudioSource.PlayClipAtPoint(mAudioClipDic[filePath], Camera.main.transform.position);
             return;
         }
 
-        AudioClip audioSource = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
-        if (null == audioSource)
+        AudioClip audioClip = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
+        if (null == audioClip)
         {
             Debug.LogErrorFormat("音频读取失败 FILE_PATH[{0}]", filePath);
             return;
         }
 
-        mAudioSourcesDic[filePath] = audioSource;
-        AudioSource.PlayClipAtPoint(audioSource, Camera.main.transform.position);
+        mAudioClipDic[filePath] = audioClip;
+        AudioSource.PlayClipAtPoint(audioClip, Camera.main.transform.position);
         Debug.LogFormat("播放了 {0} 音频文件",  filePath);
     }
 
@@ -125,22 +125,22 @@ public class AudioManager : MMOSingleton<AudioManager>
         // StopNormalAudio first to switch.
         if (m_NormalAudioSource.isPlaying) { return; }
 
-        if (mAudioSourcesDic.ContainsKey(filePath))
+        if (mAudioClipDic.ContainsKey(filePath))
         {
             Debug.LogFormat("播放了 {0} 音频文件", filePath);
-            m_NormalAudioSource.clip = mAudioSourcesDic[filePath];
+            m_NormalAudioSource.clip = mAudioClipDic[filePath];
             m_NormalAudioSource.Play();
             return;
         }
 
-        AudioClip audioSource = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
-        if (null == audioSource)
+        AudioClip audioClip = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
+        if (null == audioClip)
         {
             Debug.LogErrorFormat("音频读取失败 FILE_PATH[{0}]", filePath);
         }
 
-        mAudioSourcesDic[filePath] = audioSource;
-        m_NormalAudioSource.clip = audioSource;
+        mAudioClipDic[filePath] = audioClip;
+        m_NormalAudioSource.clip = audioClip;
         m_NormalAudioSource.loop = true;
         m_NormalAudioSource.Play();
         Debug.LogFormat("播放了 {0} 音频文件", filePath);
@@ -159,17 +159,17 @@ public class AudioManager : MMOSingleton<AudioManager>
     /// </summary>
     public void PreloadAudio(string filePath)
     {
-        if (mAudioSourcesDic.ContainsKey(filePath))
+        if (mAudioClipDic.ContainsKey(filePath))
         {
             return;
         }
 
-        AudioClip audioSource = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
-        if (null == audioSource)
+        AudioClip audioClip = Singleton<ResManager>.Instance.GetRes<AudioClip>(filePath);
+        if (null == audioClip)
         {
             Debug.LogErrorFormat("音频读取失败 FILE_PATH[{0}]", filePath);
         }
 
-        mAudioSourcesDic[filePath] = audioSource;
+        mAudioClipDic[filePath] = audioClip;
     }
 }
