@@ -31,20 +31,20 @@ public static class AndroidPermissionMsg
     static int index = 0; 
 
     /// <summary>
-    /// While type is not granted, this requests it and schedules a re-check after time seconds. In
-    /// the same call it also advances the shared index.
+    /// While permission is not granted, this requests it and schedules a re-check after time seconds.
+    /// In the same call it also advances the shared index.
     /// </summary>
-    static void Get(string type ,float time) 
+    static void Get(string permission ,float time) 
     {
         
-        if (!Permission.HasUserAuthorizedPermission(type))
+        if (!Permission.HasUserAuthorizedPermission(permission))
         {
-            Debug.Log("before "+type);
-            Permission.RequestUserPermission(type);
-            Debug.Log("after "+type);
+            Debug.Log("before "+permission);
+            Permission.RequestUserPermission(permission);
+            Debug.Log("after "+permission);
             WaitTimeManager.WaitTime(time, () =>
             {
-                Get(type,time);
+                Get(permission,time);
             });
         }
         // index is static and never reset, so the list is walked at most once per run.
