@@ -667,9 +667,8 @@ namespace Utility
         /// <returns></returns>
         public static double ssim(Mat i1, Mat i2)
         {
-            // Type 5 is CvType.CV_32F. Float math keeps squares and products from saturating as
-            // 8-bit values would.
-            int d = 5;
+            // Float math keeps squares and products from saturating as 8-bit values would.
+            int d = CvType.CV_32F;
             Mat I1 = new Mat();
             Mat I2 = new Mat();
             i1.convertTo(I1,d);
