@@ -372,13 +372,13 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         // part's height minus its lower gap, so adjacent parts sit flush.
         var pos = Vector3.zero;
         //获取相关的组件 
-        GenerateGyro _comInfo = trans.GetComponent<GenerateGyro>();
-        _comInfo.SetCanCut(false);
+        GenerateGyro comGyro = trans.GetComponent<GenerateGyro>();
+        comGyro.SetCanCut(false);
         //确定拼合的高度 
-        float diffHUP =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
-        float diffHDown =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
+        float bottomGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
+        float topGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
 
         //计算位置
         pos = new Vector3(trans.position.x, trans.position.y, trans.position.z);
@@ -386,36 +386,36 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         pos.y -= 0.5f;
 
         gyroComs[2].transform.position = pos;
-        // Example: TotalHeight 1.0 and diffHDown 0.1 put the running y 0.4 above part 2's centre.
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHDown;
+        // Example: TotalHeight 1.0 and topGap 0.1 put the running y 0.4 above part 2's centre.
+        pos.y += comGyro.TotalHeight * 0.5f - topGap;
         //------~第二个~----//
 
         trans = gyroComs[1].transform;
         trans.gameObject.SetActive(true);
         //-----------更新高度--------------//
-        _comInfo = trans.GetComponent<GenerateGyro>();
-        _comInfo.SetCanCut(false);
+        comGyro = trans.GetComponent<GenerateGyro>();
+        comGyro.SetCanCut(false);
         //确定拼合的高度 
-        diffHUP =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
-        diffHDown =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHUP;
+        bottomGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
+        topGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
+        pos.y += comGyro.TotalHeight * 0.5f - bottomGap;
 
 
         gyroComs[1].transform.position = pos;
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHDown;
+        pos.y += comGyro.TotalHeight * 0.5f - topGap;
         trans = gyroComs[0].transform;
         trans.gameObject.SetActive(true);
-        _comInfo = trans.GetComponent<GenerateGyro>();
-        _comInfo.SetCanCut(false);
+        comGyro = trans.GetComponent<GenerateGyro>();
+        comGyro.SetCanCut(false);
 
         //确定拼合的高度 
-        diffHUP =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
-        diffHDown =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHUP;
+        bottomGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
+        topGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
+        pos.y += comGyro.TotalHeight * 0.5f - bottomGap;
 
 
         gyroComs[0].transform.position = pos;
