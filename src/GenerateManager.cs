@@ -137,26 +137,26 @@ public class GenerateManager : MMOSingleton<GenerateManager>
     private void PlayEffect()
     {
         string gyroName = currentGyroCom.name;
-        AllEnum.MatType skinType = AllEnum.MatType.wood;
-        AllEnum.CuttingMatAudioType effectType = MMOSingleton<CutController>.Instance.GetCuttingMatAudioType();
-        GameObject effectObj = MMOSingleton<CutController>.Instance.CurrentCutObj;
+        AllEnum.MatType matType = AllEnum.MatType.wood;
+        AllEnum.CuttingMatAudioType audioType = MMOSingleton<CutController>.Instance.GetCuttingMatAudioType();
+        GameObject cutObj = MMOSingleton<CutController>.Instance.CurrentCutObj;
         // These names are set in GenerateGyros as "gyro_com_" + (i + 1), so the case number minus
         // one is the skinList index. Renaming parts there breaks this match and leaves the skin
         // type as wood.
         switch (gyroName)
         {
             case "gyro_com_1":
-                skinType = skinList[0].MatType;
+                matType = skinList[0].MatType;
                 break;
             case "gyro_com_2":
-                skinType = skinList[1].MatType;
+                matType = skinList[1].MatType;
                 break;
             case "gyro_com_3":
-                skinType = skinList[2].MatType;
+                matType = skinList[2].MatType;
                 break;
         }
 
-        MMOSingleton<CuttingEffectController>.Instance.PlayAudioAndEffect(skinType, effectType, effectObj);
+        MMOSingleton<CuttingEffectController>.Instance.PlayAudioAndEffect(matType, audioType, cutObj);
     }
 
 
@@ -323,10 +323,10 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         });
     }
 
-    private void SwitchMapGyro(int DesignId)
+    private void SwitchMapGyro(int designIndex)
     {
         // Only design indexes 0 to 2 exist, and any higher index leaves the preview unchanged.
-        if (DesignId > 2)
+        if (designIndex > 2)
         {
             return;
         }
@@ -334,7 +334,7 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         // Clears the entries left by the previous design before the next one is loaded into the
         // same preview object.
         MapGyro.GetComponent<GenerateGyro>().GenerateInfo.Clear();
-        MapGyro.GetComponent<GenerateGyro>().CreateGyroByJson(designList[DesignId].ComJson);
+        MapGyro.GetComponent<GenerateGyro>().CreateGyroByJson(designList[designIndex].ComJson);
         MapGyro.GetComponent<GenerateGyro>().enabled = false;
     }
 
@@ -519,9 +519,8 @@ public class GenerateManager : MMOSingleton<GenerateManager>
 
     public GameObject GetEnemyByID(int gyroId)
     {
-        GameObject gyroGo = null;
         var gyrobaseInfo = Singleton<StaticDataRoot>.Instance.GetGyroData().GetInfoById(gyroId);
-        gyroGo = GyroUtility.BuildEnemyGyroByInfo(gyrobaseInfo);
+        GameObject gyroGo = GyroUtility.BuildEnemyGyroByInfo(gyrobaseInfo);
         // These child names come from the prefab names plus the "(Clone)" suffix that Instantiate
         // adds. If a child is missing, Find returns null and this line throws.
         gyroGo.transform.Find("Gyro/gyro_com1(Clone)").GetComponent<MeshRenderer>().material =
