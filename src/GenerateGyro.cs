@@ -483,7 +483,7 @@ public class GenerateGyro : MonoBehaviour {
             }
 
             Vector3 center;
-            Vector3 dircation;
+            Vector3 direction;
             Vector3 worldDir;
             if (Cut_body.GetComponent<Collider>().bounds.Contains(worldPoint)) {
                 center = new Vector3(transform.position.x, 
@@ -491,7 +491,7 @@ public class GenerateGyro : MonoBehaviour {
                     transform.position.z);
 
                 //方向
-                dircation = transform.TransformDirection(transform.InverseTransformPoint(vertexs[i]) 
+                direction = transform.TransformDirection(transform.InverseTransformPoint(vertexs[i]) 
                     - transform.InverseTransformPoint(new Vector3(0, vertexs[i].y, 0)));
 
                 worldDir = worldPoint - center;
@@ -522,7 +522,7 @@ public class GenerateGyro : MonoBehaviour {
                     else{
                         layer_2_rad[vertexs[i].y] = dirMag;
                     }
-                    vertexs[i] = new Vector3(0, vertexs[i].y, 0) + dircation.normalized * dirMag;
+                    vertexs[i] = new Vector3(0, vertexs[i].y, 0) + direction.normalized * dirMag;
                     ic_change = true;
                     isTriggerGyro = true;
                 }
