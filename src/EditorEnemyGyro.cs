@@ -8,9 +8,9 @@ public class EditorEnemyGyro : MonoBehaviour
         // Enemy IDs run from 1 to 45. Each is placed one unit apart along x, starting at x = 1.
         for (int i=1;i<=45;i++) 
         {
-            GameObject obj = MMOSingleton<GenerateManager>.Instance.GetEnemyByID(i);
-            obj.transform.position = Vector3.zero;
-            obj.transform.position += Vector3.right * i;
+            GameObject enemy = MMOSingleton<GenerateManager>.Instance.GetEnemyByID(i);
+            enemy.transform.position = Vector3.zero;
+            enemy.transform.position += Vector3.right * i;
         }
     }
 
