@@ -28,7 +28,7 @@ public class EditorGyro : MonoBehaviour
     private Button GetModifyJsonBtn;
     private Button GenerateModifyComBtn;
     private Button GetLocalComBtn;
-    private Button BuilGyroBtn;
+    private Button BuildGyroBtn;
     private RawImage rawImage;
     string ImageName = "/xxx.png";
     public int LoadGyroID = 1;
@@ -42,11 +42,11 @@ public class EditorGyro : MonoBehaviour
         GetModifyJsonBtn = GameObject.Find("GetJson").GetComponent<Button>();
         GenerateModifyComBtn = GameObject.Find("ModifyCom").GetComponent<Button>();
         GetLocalComBtn= GameObject.Find("LocalCom").GetComponent<Button>();
-        BuilGyroBtn = GameObject.Find("BuildGyro").GetComponent<Button>();
+        BuildGyroBtn = GameObject.Find("BuildGyro").GetComponent<Button>();
         rawImage = GameObject.Find("Canvas/Image").GetComponent < RawImage >();
         GetModifyJsonBtn.onClick.AddListener(GetModifyJson);
         GenerateModifyComBtn.onClick.AddListener(ModifyGyroCom);
-        BuilGyroBtn.onClick.AddListener(BuildGyro);
+        BuildGyroBtn.onClick.AddListener(BuildGyro);
         GetLocalComBtn.onClick.AddListener(GetLocalGyro);
     }
 
