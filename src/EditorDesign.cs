@@ -121,14 +121,14 @@ public class EditorDesign : MonoBehaviour
         Debug.Log("Btn onclick createImage");
         GenerateGyro generateGyro = GyroCom.GetComponent<GenerateGyro>();
 
-        OpenCVForUnity.CoreModule.Mat texturepic = Utility.GyroUtility.CreateTextureMatEx(w,h,generateGyro.GenerateInfo);
+        OpenCVForUnity.CoreModule.Mat texMat = Utility.GyroUtility.CreateTextureMatEx(w,h,generateGyro.GenerateInfo);
 
-        Texture2D texture = new Texture2D(texturepic.cols(), texturepic.rows(), TextureFormat.RGBA32, false);
+        Texture2D texture = new Texture2D(texMat.cols(), texMat.rows(), TextureFormat.RGBA32, false);
 
 
         // Passing true flips vertically, because Mat rows run top-down while texture rows run
         // bottom-up.
-        Utils.matToTexture2D(texturepic, texture, true);
+        Utils.matToTexture2D(texMat, texture, true);
 
         rawImage.GetComponent<RawImage>().texture = texture;
         rawImage.GetComponent<RectTransform>().sizeDelta=new Vector2(w,h); 
