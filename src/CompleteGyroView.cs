@@ -60,7 +60,7 @@ public class CompleteGyroView : ViewBase<ICompleteGyroView>, ICompleteGyroView
         MMOSingleton<CameraManager>.Instance.ActiveCameraByName("GenerateMainCamera", false);
         MMOSingleton<CameraManager>.Instance.ActiveCameraByName("CompleteCamera", true);
 
-        // StarList is never filled by the shown code, so this loop runs over an empty list.
+        // StarList is never filled, so this loop runs over an empty list.
         foreach (var item in StarList)
         {
             item.SetActive(false);
