@@ -118,7 +118,7 @@ public class CutController : MMOSingleton<CutController>
     /// <summary>
     /// 当前刀具回到起始位置
     /// </summary>
-    public void ResetCurretnCutPos()
+    public void ResetCurrentCutPos()
     {
         ChangeCutDrag(0);
     }

@@ -169,7 +169,7 @@ public class GenerateGyroViewControl : ViewBaseControl<IGenerateGyroView>
 
         // Resets the blade position before Confirm so generation begins with the blade in its
         // starting place.
-        MMOSingleton<CutController>.Instance.ResetCurretnCutPos();
+        MMOSingleton<CutController>.Instance.ResetCurrentCutPos();
         MMOSingleton<GenerateManager>.Instance.Confirm();
         GetInterface().ActiveConfirmBtn();
     }
