@@ -417,9 +417,9 @@ namespace Utility
             // zero-based (gyro_com0 to gyro_com2).
             string com_path = string.Format("Prefabs/Gyro/Com/gyro_com{0}", idx + 1);
             GameObject gyro_com = GameObject.Instantiate(Singleton<ResManager>.Instance.GetPrefab(com_path), new Vector3(0, 0, 0), Quaternion.identity);
-            string com_path1 = string.Format(dir + "/gyro_com{0}.json", idx);
+            string json_path = string.Format(dir + "/gyro_com{0}.json", idx);
             gyro_com.GetComponent<GenerateGyro>().IsInBattle = true;
-            gyro_com.GetComponent<GenerateGyro>().CreateGyroByInfo(com_path1);
+            gyro_com.GetComponent<GenerateGyro>().CreateGyroByInfo(json_path);
             gyro_com.transform.SetParent(parent);
             return gyro_com;
         }
