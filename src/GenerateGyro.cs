@@ -92,7 +92,7 @@ public class GenerateGyro : MonoBehaviour {
     private float trulyHeight = 0;
     private bool isInBattle = false;
 
-    private bool ic_change;
+    private bool isChanged;
     private bool isCutting;
 
     // tool parameter
@@ -470,7 +470,7 @@ public class GenerateGyro : MonoBehaviour {
         Mesh mesh = meshFilter.mesh;
         Vector3[] vertexs = mesh.vertices;
 
-        ic_change = false;
+        isChanged = false;
         isTriggerGyro = false;
         isPassCenter = false;
 
@@ -504,7 +504,7 @@ public class GenerateGyro : MonoBehaviour {
                 if (Cut_body.GetComponent<Collider>().bounds.Contains(center)) {
                     layer_2_rad[vertexs[i].y] = 0;
                     vertexs[i] = new Vector3(0, vertexs[i].y, 0);
-                    ic_change = true;
+                    isChanged = true;
                     isPassCenter = true;
                 }
 
@@ -523,13 +523,13 @@ public class GenerateGyro : MonoBehaviour {
                         layer_2_rad[vertexs[i].y] = dirMag;
                     }
                     vertexs[i] = new Vector3(0, vertexs[i].y, 0) + direction.normalized * dirMag;
-                    ic_change = true;
+                    isChanged = true;
                     isTriggerGyro = true;
                 }
             }
         }
         // 重设顶点
-        if (ic_change) {
+        if (isChanged) {
             mesh.vertices = vertexs;
             mesh.RecalculateBounds();
             mesh.RecalculateNormals();
