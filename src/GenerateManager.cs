@@ -137,26 +137,26 @@ public class GenerateManager : MMOSingleton<GenerateManager>
     private void PlayEffect()
     {
         string gyroName = currentGyroCom.name;
-        AllEnum.MatType skinType = AllEnum.MatType.wood;
-        AllEnum.CuttingMatAudioType effectType = MMOSingleton<CutController>.Instance.GetCuttingMatAudioType();
-        GameObject effectObj = MMOSingleton<CutController>.Instance.CurrentCutObj;
+        AllEnum.MatType matType = AllEnum.MatType.wood;
+        AllEnum.CuttingMatAudioType audioType = MMOSingleton<CutController>.Instance.GetCuttingMatAudioType();
+        GameObject cutObj = MMOSingleton<CutController>.Instance.CurrentCutObj;
         // These names are set in GenerateGyros as "gyro_com_" + (i + 1), so the case number minus
         // one is the skinList index. Renaming parts there breaks this match and leaves the skin
         // type as wood.
         switch (gyroName)
         {
             case "gyro_com_1":
-                skinType = skinList[0].MatType;
+                matType = skinList[0].MatType;
                 break;
             case "gyro_com_2":
-                skinType = skinList[1].MatType;
+                matType = skinList[1].MatType;
                 break;
             case "gyro_com_3":
-                skinType = skinList[2].MatType;
+                matType = skinList[2].MatType;
                 break;
         }
 
-        MMOSingleton<CuttingEffectController>.Instance.PlayAudioAndEffect(skinType, effectType, effectObj);
+        MMOSingleton<CuttingEffectController>.Instance.PlayAudioAndEffect(matType, audioType, cutObj);
     }
 
 
@@ -323,10 +323,10 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         });
     }
 
-    private void SwitchMapGyro(int DesignId)
+    private void SwitchMapGyro(int designIndex)
     {
         // Only design indexes 0 to 2 exist, and any higher index leaves the preview unchanged.
-        if (DesignId > 2)
+        if (designIndex > 2)
         {
             return;
         }
@@ -334,7 +334,7 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         // Clears the entries left by the previous design before the next one is loaded into the
         // same preview object.
         MapGyro.GetComponent<GenerateGyro>().GenerateInfo.Clear();
-        MapGyro.GetComponent<GenerateGyro>().CreateGyroByJson(designList[DesignId].ComJson);
+        MapGyro.GetComponent<GenerateGyro>().CreateGyroByJson(designList[designIndex].ComJson);
         MapGyro.GetComponent<GenerateGyro>().enabled = false;
     }
 
@@ -372,13 +372,13 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         // part's height minus its lower gap, so adjacent parts sit flush.
         var pos = Vector3.zero;
         //获取相关的组件 
-        GenerateGyro _comInfo = trans.GetComponent<GenerateGyro>();
-        _comInfo.SetCanCut(false);
+        GenerateGyro comGyro = trans.GetComponent<GenerateGyro>();
+        comGyro.SetCanCut(false);
         //确定拼合的高度 
-        float diffHUP =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
-        float diffHDown =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
+        float bottomGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
+        float topGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
 
         //计算位置
         pos = new Vector3(trans.position.x, trans.position.y, trans.position.z);
@@ -386,36 +386,36 @@ public class GenerateManager : MMOSingleton<GenerateManager>
         pos.y -= 0.5f;
 
         gyroComs[2].transform.position = pos;
-        // Example: TotalHeight 1.0 and diffHDown 0.1 put the running y 0.4 above part 2's centre.
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHDown;
+        // Example: TotalHeight 1.0 and topGap 0.1 put the running y 0.4 above part 2's centre.
+        pos.y += comGyro.TotalHeight * 0.5f - topGap;
         //------~第二个~----//
 
         trans = gyroComs[1].transform;
         trans.gameObject.SetActive(true);
         //-----------更新高度--------------//
-        _comInfo = trans.GetComponent<GenerateGyro>();
-        _comInfo.SetCanCut(false);
+        comGyro = trans.GetComponent<GenerateGyro>();
+        comGyro.SetCanCut(false);
         //确定拼合的高度 
-        diffHUP =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
-        diffHDown =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHUP;
+        bottomGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
+        topGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
+        pos.y += comGyro.TotalHeight * 0.5f - bottomGap;
 
 
         gyroComs[1].transform.position = pos;
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHDown;
+        pos.y += comGyro.TotalHeight * 0.5f - topGap;
         trans = gyroComs[0].transform;
         trans.gameObject.SetActive(true);
-        _comInfo = trans.GetComponent<GenerateGyro>();
-        _comInfo.SetCanCut(false);
+        comGyro = trans.GetComponent<GenerateGyro>();
+        comGyro.SetCanCut(false);
 
         //确定拼合的高度 
-        diffHUP =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
-        diffHDown =
-            GyroUtility.GetHeightDiff(_comInfo.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
-        pos.y += _comInfo.TotalHeight * 0.5f - diffHUP;
+        bottomGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.down);
+        topGap =
+            GyroUtility.GetHeightDiff(comGyro.GenerateInfo, GyroUtility.HEIGHT_DIFF_TYPE.up);
+        pos.y += comGyro.TotalHeight * 0.5f - bottomGap;
 
 
         gyroComs[0].transform.position = pos;
@@ -519,9 +519,8 @@ public class GenerateManager : MMOSingleton<GenerateManager>
 
     public GameObject GetEnemyByID(int gyroId)
     {
-        GameObject gyroGo = null;
         var gyrobaseInfo = Singleton<StaticDataRoot>.Instance.GetGyroData().GetInfoById(gyroId);
-        gyroGo = GyroUtility.BuildEnemyGyroByInfo(gyrobaseInfo);
+        GameObject gyroGo = GyroUtility.BuildEnemyGyroByInfo(gyrobaseInfo);
         // These child names come from the prefab names plus the "(Clone)" suffix that Instantiate
         // adds. If a child is missing, Find returns null and this line throws.
         gyroGo.transform.Find("Gyro/gyro_com1(Clone)").GetComponent<MeshRenderer>().material =
