@@ -60,9 +60,9 @@ public class BattleManager : MMOSingleton<BattleManager>
     private Vector3 GetBornPosition(Transform gyro, Vector3 position)
     {
         RaycastHit[] hits = _CallGyroCollision(gyro, position);
-        bool flag = false;                  // 出生位置就碰到了其他陀螺
+        bool hitOther = false;               // 出生位置就碰到了其他陀螺
         float y = 0;
-        Vector3 nv = Vector3.zero;
+        Vector3 groundNormal = Vector3.zero;
         // 获取相交点信息
         foreach (var item in hits)
         {
@@ -70,22 +70,22 @@ public class BattleManager : MMOSingleton<BattleManager>
             {
                 // 出生在地皮上
                 y = item.point.y;
-                nv = item.normal;
+                groundNormal = item.normal;
             }
             else if (item.transform != gyro.transform)
             {
                 // 出生在其他陀螺（非自身）身上
-                flag = true;
+                hitOther = true;
                 break;
             }
         }
-        if (flag)
+        if (hitOther)
         {
             // Spawning onto another top shifts 2 units along x and retries; there is no retry
             // limit, so a crowded line keeps moving outward.
             return GetBornPosition(gyro, new Vector3(position.x + 2, y, position.z));
         }
-        float angle = Vector3.Angle(Vector3.up, nv);
+        float angle = Vector3.Angle(Vector3.up, groundNormal);
 
         // Only the ground height is used; the slope normal and angle are computed but do not
         // affect the result.
@@ -242,16 +242,16 @@ public class BattleManager : MMOSingleton<BattleManager>
     private Vector3 CallGyroVelocity(Transform gyro)
     {
         /*- 计算向心力向量 -*/
-        Vector3 cv = GetCentripetalVelocity(gyro.transform);
+        Vector3 centripetalVelocity = GetCentripetalVelocity(gyro.transform);
 
         /*- 计算陀螺自转力向量 -*/
         GyroController gc = gyro.GetComponent<GyroController>();
         Vector3 up = Vector3.up;
         // Up crossed with the inward direction gives a tangent, so Velocity makes the top circle
         // the centre; with zero pull this tangent is zero too.
-        Vector3 vv = Vector3.Cross(cv.normalized, up).normalized * gc.Velocity;
+        Vector3 spinVelocity = Vector3.Cross(centripetalVelocity.normalized, up).normalized * gc.Velocity;
 
-        return cv + vv;
+        return centripetalVelocity + spinVelocity;
     }
 
     /* 陀螺碰撞计算 */
@@ -386,17 +386,17 @@ public class BattleManager : MMOSingleton<BattleManager>
 
         Debug.Log(gyro.name + "最后死亡表现");
 
-        string name = "";
+        string tipText = "";
         // 这个时候自己本身把判定都放到碰撞模块里了，不用在修改死亡状态表现了
         switch (gyro.name)
         {
             case "PlayerGyro":
                 // 特效，音效
-                name = "玩家输了!";
+                tipText = "玩家输了!";
                 break;
             case "EnemyGyro":
                 // 特效，音效
-                name = "玩家胜利!";
+                tipText = "玩家胜利!";
                 break;
             default:
                 break;
@@ -406,7 +406,7 @@ public class BattleManager : MMOSingleton<BattleManager>
 
         UIManager.Instance.CloseView(UIManager.Instance.GetView("Prefabs/UI/BattleScene", "BattleView"));
 
-        EventCenter.Broadcast(EventCode.GAME_OVER_EVENT, name);
+        EventCenter.Broadcast(EventCode.GAME_OVER_EVENT, tipText);
 
         PlayDeathEffect(gyro);
 
