@@ -362,7 +362,7 @@ public class SingleBattleState : IBattleState
         // overlapping object.
         RaycastHit[] hits = _CallGyroCollision(gyro, position);
 
-        bool canBorn = false;
+        bool hitOther = false;
         float placeHeight = 0;
         Vector3 tempPlaceNormal = Vector3.zero;
         foreach (RaycastHit hit in hits)
@@ -378,13 +378,13 @@ public class SingleBattleState : IBattleState
                 // Any hit besides the ground and the gyro itself means the spot is taken.
                 if (hit.transform != gyro.transform)
                 {
-                    canBorn = true;
+                    hitOther = true;
                     break;
                 }
             }
         }
 
-        if (canBorn)
+        if (hitOther)
         {
             // Shifts 2 units along x and tries again; this recursion only stops once a clear spot
             // is found.
@@ -406,12 +406,12 @@ public class SingleBattleState : IBattleState
     /// <returns></returns>
     private RaycastHit[] _CallGyroCollision(Transform gyro, Vector3 ori = default(Vector3))
     {
-        GyroController gyroS = gyro.GetComponent<GyroController>();
+        GyroController controller = gyro.GetComponent<GyroController>();
         // Cast radius is 10% larger than the gyro, and the cast starts 100 units above the top so
         // it covers the whole column.
-        float radius = gyroS.TrulyRadius * 1.1f;
+        float radius = controller.TrulyRadius * 1.1f;
         int offset = 100;
-        float height = gyroS.TrulyHeight + offset;
+        float height = controller.TrulyHeight + offset;
 
         // A zero vector means "use the gyro's own position", so a real origin at exactly (0,0,0)
         // is treated the same way.
@@ -450,12 +450,12 @@ public class SingleBattleState : IBattleState
     {
         Vector3 centripetalVelocity = GetCentripetalVelocity(gyro.transform);// 获取陀螺的向心力方向
 
-        GyroController gyroS = gyro.GetComponent<GyroController>();
+        GyroController controller = gyro.GetComponent<GyroController>();
 
         // 我们要想让陀螺一直在战场里转圈，就需要给它一个与“战场中心->陀螺位置“相垂直的速度
         // 我们要获取一个与其垂直的向量，可以通过其与一指定的非平行向量做叉积得到，这里我们指定为y轴方向
         // 最后给该向量乘上陀螺的速度大小，就得到了让陀螺绕圈的速度
-        Vector3 verticalVelocity = Vector3.Cross(centripetalVelocity.normalized, Vector3.up).normalized * gyroS.Velocity;
+        Vector3 verticalVelocity = Vector3.Cross(centripetalVelocity.normalized, Vector3.up).normalized * controller.Velocity;
 
         // 将两种速度叠加作为整体速度
         return centripetalVelocity + verticalVelocity;
@@ -477,14 +477,14 @@ public class SingleBattleState : IBattleState
             Vector3 v = CallGyroVelocity(gyros[i].transform);//当前速度够关联效果
 
 
-            Transform t1 = gyros[i].transform;
+            Transform gyroTransform = gyros[i].transform;
 
-            RaycastHit[] hits = _CallGyroCollision(t1);
+            RaycastHit[] hits = _CallGyroCollision(gyroTransform);
 
             Vector3 collisionThrust = Vector3.zero;
 
-            GyroController g1 = gyros[i].GetComponent<GyroController>();
-            GyroUnit unit1 = gyros[i].transform.Find("Gyro").GetComponent<GyroUnit>();
+            GyroController controller = gyros[i].GetComponent<GyroController>();
+            GyroUnit gyroUnit = gyros[i].transform.Find("Gyro").GetComponent<GyroUnit>();
 
             for (int j = 0; j < hits.Length; j++)
             {
@@ -506,28 +506,28 @@ public class SingleBattleState : IBattleState
 
                     PlayDamagedSfx(gyros[i].transform);
 
-                    GyroController g2 = hits[j].transform.GetComponent<GyroController>();
+                    GyroController otherController = hits[j].transform.GetComponent<GyroController>();
 
                     //作用于对方的加速力
-                    collisionThrust += (gyros[i].transform.position - hits[j].transform.position).normalized * (GyroUtility.THRUST_MAGNITUDE + (g2.Quality - g1.Quality) * GyroUtility.QUALITY_RATIO - g1.Refinement * GyroUtility.REFINEMENT_RATIO);
+                    collisionThrust += (gyros[i].transform.position - hits[j].transform.position).normalized * (GyroUtility.THRUST_MAGNITUDE + (otherController.Quality - controller.Quality) * GyroUtility.QUALITY_RATIO - controller.Refinement * GyroUtility.REFINEMENT_RATIO);
 
                     // Each hit costs a fixed spin and tilt loss plus the attacker's attack minus
                     // the defender's defence times a ratio; strong defence can make the loss
                     // smaller than the base amount.
-                    g1.CurRotateSpeed -= g1.RotateSpeedForHit + (g2.Attack - g1.Defence) * GyroUtility.ATTACK_DEFENCE_2_ROTATE_RATIO;
-                    g1.Slope -= g1.SlopeForHit + (g2.Attack - g1.Defence) * GyroUtility.ATTACK_DEFENCE_2_SLOPE_RATIO;
-                    if (g2.Attack - g1.Defence < 0)//当攻击力减防御力为负数时
+                    controller.CurRotateSpeed -= controller.RotateSpeedForHit + (otherController.Attack - controller.Defence) * GyroUtility.ATTACK_DEFENCE_2_ROTATE_RATIO;
+                    controller.Slope -= controller.SlopeForHit + (otherController.Attack - controller.Defence) * GyroUtility.ATTACK_DEFENCE_2_SLOPE_RATIO;
+                    if (otherController.Attack - controller.Defence < 0)//当攻击力减防御力为负数时
                     {
                         // When defence exceeds attack the difference is negative, so this raises
                         // spin acceleration.
-                        g1.RotateAcceleration -= (g2.Attack - g1.Defence) * GyroUtility.ATTACK_DEFENCE_2_ROTATE_ACCELERATION_RATIO;
+                        controller.RotateAcceleration -= (otherController.Attack - controller.Defence) * GyroUtility.ATTACK_DEFENCE_2_ROTATE_ACCELERATION_RATIO;
                     }
                 }
             }
 
             v += collisionThrust;//碰撞期间速度
 
-            Vector3 pos = g1.CurPosirion + v * Time.deltaTime;
+            Vector3 pos = controller.CurPosirion + v * Time.deltaTime;
             // Ray from y 100 down 101 units finds the ground height under the next position;
             // height stays 0 when no ground is hit.
             RaycastHit[] heightTest = Physics.RaycastAll(new Vector3(pos.x, 100, pos.z), Vector3.down, 101);
@@ -543,16 +543,16 @@ public class SingleBattleState : IBattleState
                 }
             }
 
-            g1.CurPosirion = new Vector3(pos.x, height, pos.z);
+            controller.CurPosirion = new Vector3(pos.x, height, pos.z);
 
 
             // Falling below either threshold marks the gyro as dying, and the list check keeps it
             // from being added twice.
-            if (g1.Slope <= GyroUtility.SLOPE_THRESHOLD || g1.CurRotateSpeed <= GyroUtility.ROTATE_THRESHOLD)
+            if (controller.Slope <= GyroUtility.SLOPE_THRESHOLD || controller.CurRotateSpeed <= GyroUtility.ROTATE_THRESHOLD)
             {
                 if (!pre_die_gyros.Contains(gyros[i]))
                 {
-                    g1.IsForceSlope = true;
+                    controller.IsForceSlope = true;
                     pre_die_gyros.Add(gyros[i]);
                 }
             }
@@ -652,34 +652,34 @@ public class SingleBattleState : IBattleState
                 continue;
             }
 
-            GyroController g1 = gyro.GetComponent<GyroController>();
+            GyroController controller = gyro.GetComponent<GyroController>();
 
             //二段方法跳动
-            if (g1.Slope <= 20f)
+            if (controller.Slope <= 20f)
             {
-                g1.Slope -= 300 * Time.deltaTime;
+                controller.Slope -= 300 * Time.deltaTime;
             }
             else
             {
-                g1.Slope -= 120 * Time.deltaTime;
+                controller.Slope -= 120 * Time.deltaTime;
             }
 
-            if (g1.Slope <= 0)
+            if (controller.Slope <= 0)
             {
                 die_gyros.Add(gyro);
             }
 
             //二段方法转速
-            if (g1.CurRotateSpeed <= 200)
+            if (controller.CurRotateSpeed <= 200)
             {
-                g1.CurRotateSpeed -= 1200 * Time.deltaTime;
+                controller.CurRotateSpeed -= 1200 * Time.deltaTime;
             }
             else
             {
-                g1.CurRotateSpeed -= 700 * Time.deltaTime;
+                controller.CurRotateSpeed -= 700 * Time.deltaTime;
             }
 
-            if (g1.CurRotateSpeed <= 0)
+            if (controller.CurRotateSpeed <= 0)
             {
                 die_gyros.Add(gyro);
             }
@@ -703,9 +703,9 @@ public class SingleBattleState : IBattleState
                     continue;
                 }
 
-                GyroController g1 = gyro.GetComponent<GyroController>();
+                GyroController controller = gyro.GetComponent<GyroController>();
 
-                GUI.TextField(new Rect(10, 10 + i * height, 350, height), string.Format("rotate={0}  speed={1}  slope={2}", g1.CurRotateSpeed.ToString("f3"), g1.Velocity.ToString("f3"), g1.Slope.ToString("f3")));
+                GUI.TextField(new Rect(10, 10 + i * height, 350, height), string.Format("rotate={0}  speed={1}  slope={2}", controller.CurRotateSpeed.ToString("f3"), controller.Velocity.ToString("f3"), controller.Slope.ToString("f3")));
                 i++;
             }
             // Instant fps from the last frame time.
