@@ -218,9 +218,9 @@ public class MultiplayerBattleState : IBattleState
     private void PlayerLancher(GameObject gyro, Vector3 targetPoint)
     {
         // The sign of direction.x chooses which side the player's tops fly in from.
-        var isPlayerDirection = (Vector3)battleInfo["direction"];
+        var direction = (Vector3)battleInfo["direction"];
         Vector3 oriPosition = new Vector3(-10, 10, 45);
-        if (isPlayerDirection.x > 0.1f)
+        if (direction.x > 0.1f)
         {
             oriPosition = new Vector3(-10, 10, 45);
         }
@@ -260,9 +260,9 @@ public class MultiplayerBattleState : IBattleState
     private void EnemyLancher(GameObject gyro, Vector3 targetPoint)
     {
         // The sign of direction.x also mirrors the enemy launch side.
-        var isPlayerDirection = (Vector3)battleInfo["direction"];
+        var direction = (Vector3)battleInfo["direction"];
         Vector3 oriPosition = new Vector3(-10, 10, 55);
-        if (isPlayerDirection.x > 0.1f)
+        if (direction.x > 0.1f)
         {
             oriPosition = new Vector3(10, 10, 55);
         }
@@ -346,10 +346,10 @@ public class MultiplayerBattleState : IBattleState
         Vector3 forceOfCentripetal = GetCentripetalVelocity(gyro.transform);
 
         GyroController controller = gyro.GetComponent<GyroController>();
-        Vector3 y = Vector3.up;
+        Vector3 up = Vector3.up;
         // Crossing the inward direction with up gives the tangent, so every top circles the centre
         // in the same direction at controller.Velocity.
-        Vector3 forceOfSpeed = Vector3.Cross(forceOfCentripetal.normalized, y).normalized * controller.Velocity;
+        Vector3 forceOfSpeed = Vector3.Cross(forceOfCentripetal.normalized, up).normalized * controller.Velocity;
         
         return forceOfCentripetal+forceOfSpeed;
     }
@@ -366,7 +366,7 @@ public class MultiplayerBattleState : IBattleState
                 continue;
             var velocity = CallGyroVelocity(gyros[i].transform);
             var hitInfos = _CallGyroCollision(gyros[i].transform);
-            Vector3 normal = Vector3.zero;
+            Vector3 collisionThrust = Vector3.zero;
             GyroController controller = gyros[i].GetComponent<GyroController>();
             GyroUnit gyroUnit = gyros[i].transform.Find("Gyro").GetComponent<GyroUnit>();
             for (int j = 0; j < hitInfos.Length; j++)
@@ -397,7 +397,7 @@ public class MultiplayerBattleState : IBattleState
                 // THRUST_MAGNITUDE, plus the quality difference times QUALITY_RATIO, minus this
                 // top's refinement times REFINEMENT_RATIO. Pushes from several hits in one frame
                 // add up.
-                normal += (gyros[i].transform.position - hitInfos[j].transform.position).normalized * (GyroUtility.THRUST_MAGNITUDE + (otherController.Quality - controller.Quality) * GyroUtility.QUALITY_RATIO - controller.Refinement * GyroUtility.REFINEMENT_RATIO);
+                collisionThrust += (gyros[i].transform.position - hitInfos[j].transform.position).normalized * (GyroUtility.THRUST_MAGNITUDE + (otherController.Quality - controller.Quality) * GyroUtility.QUALITY_RATIO - controller.Refinement * GyroUtility.REFINEMENT_RATIO);
                 // A stronger attacker (other Attack above this Defence) costs more spin and tilt
                 // than the base per-hit loss. A weaker one costs less.
                 controller.CurRotateSpeed -= controller.RotateSpeedForHit + (otherController.Attack - controller.Defence) * GyroUtility.ATTACK_DEFENCE_2_ROTATE_RATIO;
@@ -410,7 +410,7 @@ public class MultiplayerBattleState : IBattleState
                 }
             }
 
-            velocity += normal;
+            velocity += collisionThrust;
             Vector3 target = controller.CurPosirion + velocity * Time.deltaTime;
 
             // Projection
@@ -482,13 +482,13 @@ public class MultiplayerBattleState : IBattleState
             }
             GameRoot.Instance.GameState = GameStates.Normal;
             // The side is taken from the "Player_"/"Enemy_" prefix given to the name at creation.
-            var looser = gyro.name.Split('_')[0];
-            battleInfo["loser"] = looser;
+            var loser = gyro.name.Split('_')[0];
+            battleInfo["loser"] = loser;
             battleInfo["gameTime"] = totalTime;
             TempMessage.Set("BATTLE_INFO", battleInfo);
             Debug.Log(gyro.name + "最后死亡表现");
             bool isWin = false;
-            switch (looser)
+            switch (loser)
             {
                 case "Player":
                     isWin = false;
