@@ -3,7 +3,7 @@
 /// </summary>
 public class BattleEndState : IBattleState
 {
-    public BattleEndState() : base("BattleEndState")
+    public BattleEndState() : base(BattleModelType.BattleEndState)
     {
     }
 

@@ -29,7 +29,7 @@ public class LancherGyroState : IBattleState
     /// </summary>
     float distance = 15f;//相机到箭头距离
 
-    public LancherGyroState(AllEnum.BattleType battleType):base("LancherGyroState")
+    public LancherGyroState(AllEnum.BattleType battleType):base(BattleModelType.LancherGyroState)
     {
         GameRoot.Instance.GameState = AllEnum.GameStates.Battle;
         this.battleType = battleType;

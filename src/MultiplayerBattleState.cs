@@ -41,7 +41,7 @@ public class MultiplayerBattleState : IBattleState
 
     private Vector3 centerPos = Vector3.zero;
 
-    public MultiplayerBattleState() : base("MultiplayerBattle")
+    public MultiplayerBattleState() : base(BattleModelType.MultiplayerBattle)
     {
         mUserInfo = UserDataRoot.Instance.GetUserData().GetInfo();
         totalTime = 0;

@@ -11,7 +11,7 @@ public class PreviewPlayerAndEnemyState:IBattleState
 
     private AllEnum.BattleType battleType = AllEnum.BattleType.SingleBattle;
 
-    public PreviewPlayerAndEnemyState(AllEnum.BattleType battleType) : base("PreviewPlayerAndEnemyState")
+    public PreviewPlayerAndEnemyState(AllEnum.BattleType battleType) : base(BattleModelType.PreviewPlayerAndEnemyState)
     {
         this.battleType = battleType;
     }

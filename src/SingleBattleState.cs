@@ -68,7 +68,7 @@ public class SingleBattleState : IBattleState
 
     private Vector3 centerPos = Vector3.zero;
 
-    public SingleBattleState() : base("SingleBattle")
+    public SingleBattleState() : base(BattleModelType.SingleBattle)
     {
         // Battle data is read once at construction, so a state instance must be created after
         // BATTLE_INFO is stored.
