@@ -64,7 +64,7 @@ public class LancherGyroState : IBattleState
             if (Physics.Raycast(ray, out hitinfo, Mathf.Infinity))
             {
                 // A drag starts only when the press lands on an object tagged "place".
-                if (hitinfo.transform.tag == "place")
+                if (hitinfo.transform.tag == Utility.GyroUtility.PLACE_TAG)
                 {
 
                     isDrag = true;
@@ -87,7 +87,7 @@ public class LancherGyroState : IBattleState
                 {
                     // Moves off the "place" surface are ignored, so LastPosition and PointPosition
                     // keep the last point that was on it.
-                    if (hitinfo.transform.tag == "place")
+                    if (hitinfo.transform.tag == Utility.GyroUtility.PLACE_TAG)
                     {
                         //最终位置
                         LastPosition = battleCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, distance));
@@ -119,7 +119,7 @@ public class LancherGyroState : IBattleState
                 RaycastHit hitinfo;
                 if (Physics.Raycast(ray, out hitinfo, Mathf.Infinity))
                 {
-                    if (hitinfo.transform.tag == "place")
+                    if (hitinfo.transform.tag == Utility.GyroUtility.PLACE_TAG)
                     {
                         // The data is saved before the state switch, since the next battle state
                         // may read BATTLE_INFO when it starts.
@@ -147,7 +147,7 @@ public class LancherGyroState : IBattleState
             RaycastHit hitinfo;
             if (Physics.Raycast(ray, out hitinfo, Mathf.Infinity))
             {
-                if (hitinfo.transform.tag == "place")
+                if (hitinfo.transform.tag == Utility.GyroUtility.PLACE_TAG)
                 {
 
                     isDrag = true;
@@ -168,7 +168,7 @@ public class LancherGyroState : IBattleState
                 RaycastHit hitinfo;
                 if (Physics.Raycast(ray, out hitinfo, Mathf.Infinity))
                 {
-                    if (hitinfo.transform.tag == "place")
+                    if (hitinfo.transform.tag == Utility.GyroUtility.PLACE_TAG)
                     {
                         //最终位置
                         LastPosition = battleCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, distance));
@@ -192,7 +192,7 @@ public class LancherGyroState : IBattleState
             RaycastHit hitinfo;
             if (Physics.Raycast(ray, out hitinfo, Mathf.Infinity))
             {
-                if (hitinfo.transform.tag == "place")
+                if (hitinfo.transform.tag == Utility.GyroUtility.PLACE_TAG)
                 {
                     if (isDrag)
                     {
