@@ -39,7 +39,7 @@ public class GyroUnit : MonoBehaviour
 
             // Unless forced, the slope is clamped between SLOPE_THRESHOLD and 90.
             if (!is_force_slope) {
-                _slope = Mathf.Clamp(_slope, (float)Utility.GyroUtility.SLOPE_THRESHOLD, 90);
+                _slope = Mathf.Clamp(_slope, Utility.GyroUtility.SLOPE_THRESHOLD, 90);
             }
 
             Vector3 rotation_euler = new Vector3(90 - _slope, 0, 90 - _slope);

@@ -77,17 +77,17 @@ public class SelectGyroView : ViewBase<ISelectGyroView>, ISelectGyroView
     /// </summary>
     public GameObject GetGrid(UserGyroInfo info)
     {
-        GameObject obj = null;
+        GameObject gridGo = null;
 
         //判断该格子不为空,且没有删除
         if (gridDict.ContainsKey(info.ID))
         {
-            obj = gridDict[info.ID];
-            obj.SetActive(true);
-            if (obj != null)
+            gridGo = gridDict[info.ID];
+            gridGo.SetActive(true);
+            if (gridGo != null)
             {
                 Debug.LogFormat("从缓存中读取Grid:{0}", info.ID);
-                return obj;
+                return gridGo;
             }
             else
             {
@@ -96,26 +96,26 @@ public class SelectGyroView : ViewBase<ISelectGyroView>, ISelectGyroView
             }
         }
 
-        obj = GameObject.Instantiate(grid.gameObject);
-        obj.transform.position = Vector3.zero;
-        obj.transform.SetParent(gridParent);
-        obj.transform.localScale = Vector3.one;
+        gridGo = GameObject.Instantiate(grid.gameObject);
+        gridGo.transform.position = Vector3.zero;
+        gridGo.transform.SetParent(gridParent);
+        gridGo.transform.localScale = Vector3.one;
 
         // GridInfo is added only when missing, so a grid's stored top info is set once at
         // creation.
-        if ((obj.GetComponent<GridInfo>()) == null)
+        if (gridGo.GetComponent<GridInfo>() == null)
         {
-            obj.AddComponent<GridInfo>().mUserGyroInfo = info;
+            gridGo.AddComponent<GridInfo>().mUserGyroInfo = info;
         }
 
-        gridDict[info.ID] = obj;
-        obj.SetActive(true);
+        gridDict[info.ID] = gridGo;
+        gridGo.SetActive(true);
         // The grid is named by the top ID for lookup in the hierarchy.
-        obj.name = info.ID.ToString();
+        gridGo.name = info.ID.ToString();
 
         Debug.LogFormat("实例化一个 Grid:{0}", info.ID);
 
-        return obj;
+        return gridGo;
     }
 
     public GameObject GetItem()
@@ -202,7 +202,7 @@ public class SelectGyroView : ViewBase<ISelectGyroView>, ISelectGyroView
     {
         radarController.UpdateRadar(attribute);
         // Durability is taken as 0 to 100: 75 gives a slider value of 0.75 and text "75".
-        DurabilitySlider.value = (float)durabilityValue / 100;
+        DurabilitySlider.value = durabilityValue / 100;
         DurabilityText.text = durabilityValue.ToString();
     }
 }
