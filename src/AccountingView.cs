@@ -421,27 +421,27 @@ public class AccountingView : ViewBase<IAccountingView>,IAccountingView
         haveBox = true;
         LookAdBtn.gameObject.SetActive(false);
         // Rarity weights of 0.10, 0.20, 0.20 and 0.50 are passed in that order to the box picker.
-        PropProbability temp = Singleton<PropGetter>.Instance.CreatePropProbability(0.10f,0.20f, 0.20f,0.50f);
-        AllEnum.TreasureBoxType treasureIDReturn = Singleton<TreasureBoxManager>.Instance.GetBoxTypeByProbability(temp);
+        PropProbability probability = Singleton<PropGetter>.Instance.CreatePropProbability(0.10f,0.20f, 0.20f,0.50f);
+        AllEnum.TreasureBoxType boxType = Singleton<TreasureBoxManager>.Instance.GetBoxTypeByProbability(probability);
      
         // The model is shown before the inventory check, so it still appears when the box is
         // discarded because the slots are full.
-        ShowBoxModel(treasureIDReturn);
+        ShowBoxModel(boxType);
 
-        UserTreasureBoxInfo userInfo;
+        UserTreasureBoxInfo boxInfo;
         // GetBox returns false when the box slots are full; the box image stays hidden in that
         // case.
-        if(Singleton<TreasureBoxManager>.Instance.GetBox(treasureIDReturn, out userInfo))
+        if(Singleton<TreasureBoxManager>.Instance.GetBox(boxType, out boxInfo))
         {
-            Debug.Log("获得一个" + treasureIDReturn.ToString() + "宝箱");
+            Debug.Log("获得一个" + boxType.ToString() + "宝箱");
         }else
         {
             Singleton<DialogControl>.Instance.ShowInfoDialog("宝箱位置已满,自动销毁");
             return;
         }
         BoxImage.gameObject.SetActive(true);
-        BoxImage.transform.Find("Text").GetComponent<Text>().text = userInfo.Name;
-        BoxImage.transform.Find("Text").GetComponent<Text>().color = CommonTool.GetColorByRarity(userInfo.BoxType);
+        BoxImage.transform.Find("Text").GetComponent<Text>().text = boxInfo.Name;
+        BoxImage.transform.Find("Text").GetComponent<Text>().color = CommonTool.GetColorByRarity(boxInfo.BoxType);
 
     }
 
