@@ -73,11 +73,11 @@ public class SelectGyroControl : ViewBaseControl<ISelectGyroView>
             GetInterface().SetGridInfo(gridGo, userGyroList[i]);
 
             //Toggle添加监听
-            gridGo.GetComponent<Toggle>().onValueChanged.AddListener((arg0) =>
+            gridGo.GetComponent<Toggle>().onValueChanged.AddListener((isOn) =>
             {
                 MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/switch");
 
-                if (arg0)
+                if (isOn)
                 {
                     UserGyroInfo userGyroInfo = gridGo.GetComponent<GridInfo>().mUserGyroInfo;
                     SwitchGyro(userGyroInfo.ID, userGyroInfo);

@@ -72,11 +72,11 @@ public class UseGlueView : ViewClass
             // Listeners are cleared first because this runs on every enable and after every ad
             // reward.
             tog.GetComponent<Toggle>().onValueChanged.RemoveAllListeners();
-            tog.GetComponent<Toggle>().onValueChanged.AddListener((arg0) =>
+            tog.GetComponent<Toggle>().onValueChanged.AddListener((isOn) =>
             {
                 MMOSingleton<AudioManager>.Instance.PlayClipAudio("Audio/Clip/UI/switch");
 
-                if (arg0)
+                if (isOn)
                 {
                     // The selected glue ID is parsed from the toggle's object name, so each toggle
                     // must be named with its glue ID.
@@ -119,10 +119,10 @@ public class UseGlueView : ViewClass
             return;
         }
 
-        var time = Singleton<UserDataRoot>.Instance.GetUserGlueData().GetInfoById(currentSelectGlueId).FixValue;
+        var fixValue = Singleton<UserDataRoot>.Instance.GetUserGlueData().GetInfoById(currentSelectGlueId).FixValue;
         // The repair adds the glue's FixValue to durability with no upper cap here.
-        currentFixGyro.Durability += time;
-        Singleton<DialogControl>.Instance.ShowInfoDialog(string.Format("修复陀螺: {0} 耐久度 {1}", currentFixGyro.Name, time));
+        currentFixGyro.Durability += fixValue;
+        Singleton<DialogControl>.Instance.ShowInfoDialog(string.Format("修复陀螺: {0} 耐久度 {1}", currentFixGyro.Name, fixValue));
         // One glue is consumed only after durability is raised, then the panel closes and
         // listeners are told to refresh.
         Singleton<UserDataRoot>.Instance.GetUserGlueData().RemoveToList(currentSelectGlueId);
