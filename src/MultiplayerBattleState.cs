@@ -316,11 +316,11 @@ public class MultiplayerBattleState : IBattleState
         // The cast radius is 10% larger than the top, so a spot counts as taken slightly before
         // the tops actually touch.
         float radius = controller.TrulyRadius * 1.1f;
-        int deep = 100;
+        int offset = 100;
         // The cast starts TrulyHeight+100 above the point and travels the same distance, so it
         // ends at the point's own height. For example, height 2 at y=0 casts from y=102 down 102
         // units.
-        var distance = controller.TrulyHeight + deep;
+        var distance = controller.TrulyHeight + offset;
         // default(Vector3) is the zero vector, so an origin of exactly (0,0,0) falls back to the
         // top's current position.
         if (ori == default)
