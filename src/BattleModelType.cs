@@ -1,5 +1,5 @@
 /// <summary>
-/// String names for battle modes and states. BattleEndState passes the same text to its base.
+/// String names for battle modes and states. The battle states pass them to their base.
 /// </summary>
 public class BattleModelType
 {
